@@ -1,0 +1,19 @@
+using EnumDataDef;
+using UnityEngine;
+
+public class PaymentPanel : UIBoxBase
+{
+    protected override void OnShow()
+    {
+        base.OnShow();
+
+        // Play is stopped for as long as this panel is open and is resumed in OnHide.
+        GameSceneManager.Instance.GameStop();
+    }
+
+    protected override void OnHide()
+    {
+        base.OnHide();
+        GameSceneManager.Instance.GameContinue();
+    }
+}

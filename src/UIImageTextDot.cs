@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using System.Collections;
+
+/// <summary>
+/// Item icon with a count, a tip label and a particle effect.
+/// </summary>
+public class UIImageTextDot : UIImage
+{
+    private const string TextName = "Text";
+
+    public Image conImg;
+    public Text tfText;
+    public Text ImgText;
+    public Transform TmgTextOb;
+
+    public UIBoxBase uiBoxBase;
+
+    public int EffectTfID = 0;
+    public Transform EffectTf;
+    public EffectSometing effSomething1 = new EffectSometing();
+    protected override void OnCreate()
+    {
+        base.OnCreate();
+        conImg = transform.Find("conImg").GetComponent<Image>();
+        tfText = transform.Find(TextName).GetComponent<Text>();
+        TmgTextOb = transform.Find("Img");
+        ImgText = TmgTextOb.Find("ImgText").GetComponent<Text>();
+
+        EffectTf = transform.Find("Effect");
+    }
+
+    public void refresh(string pathImg, int ImgName, string count, bool showTxt = true, UIBoxBase xBoxBase = null)
+    {
+        conImg.overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + ImgName.ToString());
+        conImg.gameObject.SetActive(true);
+        TmgTextOb.gameObject.SetActive(showTxt);
+        tfText.text = "x" + count;
+        ImgText.text = ConfigDataT<PropData>.dataMap[ImgName].tips.ToString();
+
+        uiBoxBase = xBoxBase;
+        // The coroutine runs on GameInterface, so it is not stopped when this object is disabled.
+        // A zero delay still defers the effect by one frame.
+        GameInterface.Instance.StartCoroutine(StartMethod(0.0f));
+    }
+
+
+    void Update()
+    {
+        if (Application.loadedLevelName == "GameScreen")
+        {
+            if (effSomething1.pSystem != null)
+            {
+                // The effect is stepped by hand with unscaled time so it keeps animating in
+                // GameScreen while game time is slowed or paused.
+                effSomething1.pSystem.Simulate(Time.unscaledDeltaTime, true, false);
+            }
+        }
+    }
+
+    IEnumerator StartMethod(float clipLength)
+    {
+        yield return new WaitForSeconds(clipLength);
+        effSomething1 = MiscUIAnimationManager.Instance.PlayEffect(EffectTf, "Prefabs/Effects/40088", new Vector3(1f, 1f, 1f), uiBoxBase, true);
+        EffectTfID = effSomething1.EffectID;
+    }
+
+}
