@@ -84,6 +84,9 @@ public class AnimBaseController : MonoBehaviour, IFSM
         AnimationDic.Add("ShowFSM", gameObject.AddComponent<ShowFSM>());
         AnimationDic.Add("StartRunFSM", gameObject.AddComponent<StartRunFSM>());
         AnimationDic.Add("WinFSM", gameObject.AddComponent<WinFSM>());
+        AnimationDic.Add("Attack2FSM", gameObject.AddComponent<Attack2FSM>());
+        AnimationDic.Add("Attack3FSM", gameObject.AddComponent<Attack3FSM>());
+        AnimationDic.Add("DeDashFSM", gameObject.AddComponent<DeDashFSM>());
     }
 
     public void ChangeStateAnim(AnimationBase animation)

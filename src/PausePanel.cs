@@ -1,4 +1,3 @@
-using EUIEvent;
 using EnumDataDef;
 using UnityEngine;
 

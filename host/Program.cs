@@ -1,0 +1,119 @@
+// The host example: plays Unity's part for the game. It boots the engine stand-in, creates
+// GameInterface and runs the commands read from standard input (see README.md).
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+    static readonly Assembly Game = typeof(GameInterface).Assembly;
+
+    static void Main()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        new GameObject("GameInterface").AddComponent<GameInterface>();
+        Engine.Frame();
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            try
+            {
+                if (!Run(w)) break;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+            }
+        }
+    }
+
+    static bool Run(string[] w)
+    {
+        Transform ui = UIManager.Instance.UIRoot;
+        switch (w[0])
+        {
+            case "wait": Engine.Run(F(w[1])); break;
+            case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); Engine.Frame(); break;
+            case "screen": Console.Write(Engine.DumpUI(ui)); break;
+            case "click":
+                Transform t = ui.Find(w[1]);
+                if (t == null || !t.gameObject.activeInHierarchy) Console.WriteLine("no active object " + w[1]);
+                else Engine.Click(t.gameObject);
+                break;
+            case "show":
+                Type panel = FindType(w[1]);
+                // Gift panels take their shop row the way the game's own callers pass it.
+                object data = w.Length < 3 ? null : panel.Name.EndsWith("PackagePanel") ? (object)new PackagePaymentInfo { ShopID = int.Parse(w[2]) } : int.Parse(w[2]);
+                typeof(UIManager).GetMethod("ShowPanel").MakeGenericMethod(panel).Invoke(UIManager.Instance, new[] { data, null });
+                break;
+            case "call":
+                Type type = FindType(w[1]);
+                MethodInfo m = type.GetMethods().First(x => x.Name == w[2] && x.GetParameters().Count(p => !p.IsOptional) <= w.Length - 3 && x.GetParameters().Length >= w.Length - 3);
+                object[] args = m.GetParameters().Select((p, i) => i + 3 < w.Length ? Arg(w[i + 3], p.ParameterType) : p.DefaultValue).ToArray();
+                object result = m.Invoke(m.IsStatic ? null : Target(type), args);
+                if (m.ReturnType != typeof(void)) Console.WriteLine(Show(result));
+                break;
+            case "get":
+                object value = Target(FindType(w[1]));
+                foreach (string member in w[2].Split('.'))
+                {
+                    Type vt = value.GetType();
+                    const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+                    PropertyInfo p = vt.GetProperty(member, all);
+                    value = p != null ? p.GetValue(value) : vt.GetField(member, all).GetValue(value);
+                }
+                Console.WriteLine(Show(value));
+                break;
+            case "spawn":
+                Transform item = SpawnManager.Instance.SpawnItem("Host", w[1], 1);
+                if (item == null) { Console.WriteLine("no item " + w[1]); break; }
+                item.position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
+                ItemBase itemBase = item.GetComponent<ItemBase>();
+                if (itemBase != null) itemBase.Init();
+                break;
+            case "element":
+                GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + w[2]), ui);
+                go.name = w[2];
+                Component element = go.GetComponent(FindType(w[1])) ?? go.AddComponent(FindType(w[1]));
+                typeof(UIElement).GetMethod("Create", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(element, null);
+                break;
+            case "quit": return false;
+            default: Console.WriteLine("unknown command " + w[0]); break;
+        }
+        return true;
+    }
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static Type FindType(string name) => Game.GetTypes().FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no type " + name);
+
+    /// <summary>The type's Instance, else its open panel, else its first object in the scene.</summary>
+    static object Target(Type type)
+    {
+        PropertyInfo instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+        if (instance != null) return instance.GetValue(null);
+        if (typeof(UIBoxBase).IsAssignableFrom(type))
+            return typeof(UIManager).GetMethod("GetUIPage").MakeGenericMethod(type).Invoke(UIManager.Instance, null);
+        return typeof(Component).IsAssignableFrom(type) ? UnityEngine.Object.FindObjectOfType(type) : null;
+    }
+
+    static object Arg(string s, Type type)
+    {
+        if (type.IsEnum) return Enum.Parse(type, s);
+        if (type == typeof(GameObject)) return UIManager.Instance.UIRoot.Find(s).gameObject;
+        if (type == typeof(Transform)) return UIManager.Instance.UIRoot.Find(s);
+        return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+    }
+
+    static string Show(object v)
+    {
+        if (v == null) return "null";
+        if (v is string || !(v is IEnumerable)) return v.ToString();
+        return "[" + string.Join(", ", ((IEnumerable)v).Cast<object>().Select(Show)) + "]";
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Character upgrade screen.
+/// </summary>
+public class CharacterPanel : UIBoxBase
+{
+}

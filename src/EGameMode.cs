@@ -1,0 +1,1 @@
+public enum EGameMode { NormalGame, EndlessGame }

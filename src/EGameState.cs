@@ -1,0 +1,1 @@
+public enum EGameState { GSMain, GSSelect, GSGame, GSBattleSpace, GSEndless }

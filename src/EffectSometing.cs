@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// A UI effect played by MiscUIAnimationManager.
+/// </summary>
+public class EffectSometing
+{
+    public ParticleSystem pSystem;
+    public int EffectID;
+}

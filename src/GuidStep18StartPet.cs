@@ -1,0 +1,22 @@
+/// <summary>
+/// Step 18: points at the lobby's pet button.
+/// </summary>
+public class GuidStep18StartPet : GuideStepBase
+{
+    private UIButton mPetBtn;
+
+    public GuidStep18StartPet(UIButton petBtn)
+    {
+        mPetBtn = petBtn;
+    }
+
+    public override void Start(GuidePanel panel)
+    {
+        panel.StartStep18(mPetBtn.gameObject);
+    }
+
+    public override bool IsDone(int finishedStep)
+    {
+        return finishedStep == 18;
+    }
+}

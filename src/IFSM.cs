@@ -1,0 +1,6 @@
+public interface IFSM
+{
+    void Enter();
+    void Execute();
+    void Exit();
+}

@@ -1,0 +1,5 @@
+// Listener of PropManager notices.
+public interface IProp
+{
+    void PropDetailInfo(PropTotalInfo val);
+}

@@ -1,0 +1,3 @@
+public class Jump2FSM : Jump1FSM
+{
+}

@@ -1,0 +1,6 @@
+public class PetFoodData
+{
+    public int costID;
+    public int costValue;
+    public int expAdd;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Base of the road's trigger points (springs).
+public class RoadTriggerPointBase : MonoBehaviour
+{
+}

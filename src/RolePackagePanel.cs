@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Single-role gift offer; the data is a PackagePaymentInfo.
+/// </summary>
+public class RolePackagePanel : UIBoxBase
+{
+}

@@ -1,0 +1,29 @@
+// Stand-in for namespaces the game only imports (DOTween, UnityEngine.Rendering/Profiling/Events): one harmless type each so `using` resolves.
+namespace DG.Tweening
+{
+    public enum Ease { Linear, OutQuad, InQuad }
+}
+
+namespace DG.Tweening.Plugins.Options
+{
+    public struct VectorOptions { }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On }
+}
+
+namespace UnityEngine.Profiling
+{
+    public static class Profiler
+    {
+        public static void BeginSample(string name) { }
+        public static void EndSample() { }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}

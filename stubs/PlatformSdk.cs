@@ -1,0 +1,14 @@
+// Stand-in for the platform SDK: feature switches from a table that starts empty (all 0), events are logged.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Platform;
+
+public static class PlatformSdk
+{
+    public static Dictionary<string, int> Switches = new Dictionary<string, int>();
+
+    public static int Switch(string name) => Switches.TryGetValue(name, out var v) ? v : 0;
+
+    public static void Event(string a, string b, string c) { Engine.Write("[log] event " + a + " " + b + " " + c); }
+}
