@@ -3,10 +3,6 @@ using UnityEngine;
 // An obstacle: touching it hurts the running role; an attack breaks it for its score.
 public class ObstacleBase : ItemBase
 {
-    public override void Init()
-    {
-    }
-
     public override void GetItem()
     {
         Role role = RoleService.Instance.GetRunningRole();

@@ -29,7 +29,7 @@ public class ScreenTests : GameTest
         Assert.True(IsShown<PaymentPanel>() && IsShown<PausePanel>());
 
         Click("PausePanel/InfoList/BackMapBtn");
-        Assert.True(Saw("[log] event failLevel 1 "));
+        Assert.True(Saw("[log] event faillevel 1 1"));
         Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
     }
 
@@ -119,7 +119,7 @@ public class ScreenTests : GameTest
         Click("ReBornPanel/BtnList/AgainBtn");
         Assert.True(IsShown<PaymentPanel>() && IsShown<ReBornPanel>());
         Click("ReBornPanel/BtnList/BackBtn");
-        Assert.True(Saw("[log] event failLevel 1 "));
+        Assert.True(Saw("[log] event faillevel 1 1"));
         Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
 
         StartRun(true);
@@ -215,8 +215,8 @@ public class ScreenTests : GameTest
     {
         Show<RushModPanel>();
         GuidePanel guide = Show<GuidePanel>();
-        GameObject pet = Find("RushModPanel/ListInfo/PetBtn");
-        GameObject begin = Find("RushModPanel/BeginBtn");
+        GameObject pet = Find("RushModPanel/RoleChoose/useImg");
+        GameObject begin = Find("RushModPanel/RoleChoose/RoleRawImg");
         guide.StartStep2();
         Engine.Run(3.1f);
         Assert.Contains(2, Player.FinishedGuides);
