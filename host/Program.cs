@@ -73,8 +73,6 @@ static class Program
                 Transform item = SpawnManager.Instance.SpawnItem("Host", w[1], 1);
                 if (item == null) { Console.WriteLine("no item " + w[1]); break; }
                 item.position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
-                ItemBase itemBase = item.GetComponent<ItemBase>();
-                if (itemBase != null) itemBase.Init();
                 break;
             case "element":
                 GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + w[2]), ui);
