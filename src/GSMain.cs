@@ -23,7 +23,9 @@ public class GSMain : GameStateBase
     {
         base.Exit();
         UIManager.Instance.HidePanel<MainPanel>();
-        // The lobby's Begin button changes state without closing the lobby itself.
+        // The lobby's Begin button changes state without closing the lobby itself, and the level
+        // map may have been opened over the main state.
         UIManager.Instance.HidePanel<RushModPanel>();
+        UIManager.Instance.HidePanel<PassSelectPanel>();
     }
 }
