@@ -503,6 +503,7 @@ public class RushModPanel : UIBoxBase, IProp
     private void RoleDisplayRelease()
     {
         roleList.Clear();
+        RemoveDynamicElements();
 
         this.HidePanel<CommonPanel>();
 

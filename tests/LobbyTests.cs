@@ -99,6 +99,7 @@ public class LobbyTests : GameTest
         Click("RushModPanel/ListInfo/PetBtn");
         Assert.True(IsShown<PetPanel>() && !IsShown<RushModPanel>());
         Show<RushModPanel>();
+        Assert.Equal(5, Find("RushModPanel/RoleChoose/RoleList").transform.childCount);
         Click("RushModPanel/BarInfo/BackBtn");
         Assert.True(IsShown<MainPanel>() && !IsShown<RushModPanel>());
     }
