@@ -194,7 +194,7 @@ public class RunTests : GameTest, IProp
         Assert.False(fly.gameObject.activeSelf || hero.AnimController.AnimStateCheck(5));
         Assert.True(Saw("[anim] Body trigger DeDashTrigger"));
         Engine.Run(1f);
-        Assert.False(wand.gameObject.activeSelf);
+        Assert.False(wand.gameObject.activeSelf || hero.AnimController.AnimStateCheck(12));
         Engine.Run(2f);
         Assert.False(magnet.gameObject.activeSelf || hero.AnimController.AnimStateCheck(10));
         Assert.True(Saw("[audio] stop item_magnet"));
@@ -257,14 +257,20 @@ public class RunTests : GameTest, IProp
     public void MagnetsPullPropsButNeverTheReviveMagnet()
     {
         ZhuzhuXia hero = StandingRun();
-        hero.Magnet(10005);
+        Key(KeyCode.D);
         Transform coin = Spawn("10001", 4);
         Transform reviveMagnet = Spawn("10018", 4, -1);
         Engine.Run(1f);
         Assert.False(coin.gameObject.activeSelf);
-        Assert.True(reviveMagnet.gameObject.activeSelf);
-        Key(KeyCode.D);
-        coin = Spawn("10002", 5);
+        hero.DeDash();
+        hero.Magnet(10005);
+        MagnetCheck outer = hero.transform.Find("MagnetBox").GetComponent<MagnetCheck>();
+        outer.enabled = false;
+        coin = Spawn("10002", 1.5f);
+        Engine.Run(1f);
+        Assert.False(coin.gameObject.activeSelf);
+        outer.enabled = true;
+        coin = Spawn("10003", 4);
         Engine.Run(1f);
         Assert.False(coin.gameObject.activeSelf);
         Assert.True(reviveMagnet.gameObject.activeSelf);
