@@ -105,18 +105,44 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void LobbyGuideAndThirdPassGift()
+    public void LobbyGuideStepsAndThirdPassGift()
     {
         PlayerData data = Player;
-        data.GuideGroup[4] = 1;
+        data.GuideGroup[2] = 1;
         data.IsThirdPassFirstWin = true;
         Show<RushModPanel>();
         Assert.True(IsShown<GuidePanel>());
         Assert.True(IsShown<FreeTwoPackagePanel>());
         Assert.False(Player.IsThirdPassFirstWin);
+        Click("RushModPanel/RoleChoose/UpRolebtn");
+        Assert.Contains(11, Player.FinishedGuides);
+        Assert.False(IsShown<GuidePanel>());
+
+        Panel<RushModPanel>().Hide();
+        data.GuideGroup[4] = 1;
+        Show<RushModPanel>();
         Click("RushModPanel/ListInfo/PetBtn");
         Assert.Contains(18, Player.FinishedGuides);
         Assert.False(IsShown<GuidePanel>());
+
+        Panel<RushModPanel>().Hide();
+        data.GuideGroup[3] = 1;
+        data.GuideGroup[4] = 0;
+        data.AllAdd(3101);
+        Show<RushModPanel>();
+        Assert.Equal(1, Player.SuperQiangBought);
+        Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
+    }
+
+    [Fact]
+    public void RoleAppearNoticeRefreshesTheModeButton()
+    {
+        Show<RushModPanel>();
+        DataCenter.Instance.RoleDataHandle.curRoleID = 2101;
+        PropManager.Instance.PropDetailItem(new PropTotalInfo(3040, Vector3.zero, 0, EnumDataDef.GameOtherInfo.PropInfo, EnumDataDef.GameOtherInfo.RoleAppear));
+        Assert.Equal(UIButtonDotMode.Stronger, ModeButton.ButtonMode);
+        PropManager.Instance.PropDetailItem(new PropTotalInfo(3041, Vector3.zero, 0, EnumDataDef.GameOtherInfo.PropInfo, EnumDataDef.GameOtherInfo.RoleAppear));
+        Assert.Equal(UIButtonDotMode.Using, ModeButton.ButtonMode);
     }
 
     [Fact]
@@ -141,6 +167,10 @@ public class LobbyTests : GameTest
         Assert.True(Find("TaskPanel/Tab/TabChild1_DailyTasks").activeSelf && !Find("TaskPanel/Tab/TabChild3_AchieveTacks").activeSelf);
         Click("TaskPanel/BackBtn");
         Assert.True(IsShown<RushModPanel>());
+        Click("RushModPanel/ListInfo/DutyBtn");
+        Engine.Click(Panel<TaskPanel>().GetComponentInChildren<UITaskDot>().transform.Find("GetBtn").gameObject);
+        Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
+        Assert.False(IsShown<TaskPanel>());
     }
 
     [Fact]
@@ -155,6 +185,8 @@ public class LobbyTests : GameTest
         Assert.True(content.Find("LevelBossItem05").gameObject.activeSelf);
         Assert.True(content.Find("GiftPoint1/Cont").gameObject.activeSelf);
         Assert.False(content.Find("GiftPoint2/Cont").gameObject.activeSelf);
+        Assert.True(content.Find("CurLvPoint").gameObject.activeSelf);
+        Assert.Equal(160f / 2300f, panel.transform.Find("PassScrollView").GetComponent<UGUI.BetterScroll>().horizontalNormalizedPosition, 4);
 
         Engine.Click(content.Find("GiftPoint1/Cont/GiftIcon").gameObject);
         Assert.Equal(120, Player.GetProp(10042));

@@ -6,8 +6,12 @@ using Xunit;
 /// <summary>
 /// Jobs 6 to 16: pause, payment, revive and defeat screens, gifts, the guide, scene loading, keys.
 /// </summary>
-public class ScreenTests : GameTest
+public class ScreenTests : GameTest, IProp
 {
+    readonly List<int> mNotices = new List<int>();
+
+    public void PropDetailInfo(PropTotalInfo val) => mNotices.Add(val.ID);
+
     [Fact]
     public void PauseStopsPlayAndItsButtonsResumeRestartOrLeave()
     {
@@ -70,6 +74,11 @@ public class ScreenTests : GameTest
         Assert.InRange(Find("ReBornPackPanel/DistanceSlider").GetComponent<Slider>().value, 0.45f, 0.55f);
         Engine.Run(3f);
         Assert.True(IsShown<ReBornPanel>() && !IsShown<ReBornPackPanel>());
+
+        SingletonNoMono<GameGlobalData>.Instance.resurgenceUiClose = 1;
+        Show<ReBornPackPanel>();
+        Engine.Run(6f);
+        Assert.True(IsShown<ReBornPackPanel>());
     }
 
     [Fact]
@@ -148,11 +157,13 @@ public class ScreenTests : GameTest
         Assert.Equal(2, Engine.Lines.FindAll(l => l == "[log] store order 0 unpaid").Count);
 
         GiftManager.Instance.ChangeGiftState(EnumDataDef.GiftState.ThirdPassSecondPropGift);
+        PropManager.Instance.RegisterNotify(this);
         Billing.AppStore.PaysOrder = item => true;
         Click("FirePackagePanel/SureBtn");
         Assert.True(DataCenter.Instance.PetDataHandle.CheckPetUnlock(50003));
         Assert.Equal(150, Player.GetProp(10042));
         Assert.Equal(50003, PetService.Instance.GetRunningPet().Id);
+        Assert.Equal(new List<int> { 3123 }, mNotices);
         Engine.Run(2f);
         Assert.True(IsShown<GetPropPanel>() && !IsShown<FirePackagePanel>());
 
@@ -200,7 +211,9 @@ public class ScreenTests : GameTest
         GiftManager.Instance.ChangeGiftState(EnumDataDef.GiftState.ThirdPassPropGift);
         Show<FreeTwoPackagePanel>(new PackagePaymentInfo { ShopID = 89 });
         Assert.False(GameData.Instance.IsPlaying);
+        PropManager.Instance.RegisterNotify(this);
         Click("FreeTwoPackagePanel/SureBtn");
+        Assert.Equal(new List<int> { 3123 }, mNotices);
         Assert.Equal(2, Player.GetProp(10043));
         Assert.Equal(50001, PetService.Instance.GetRunningPet().Id);
         Engine.Run(2f);
