@@ -13,16 +13,13 @@ public class GameInterface : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        // The save is loaded when DataCenter is first reached.
-        PlayerData playerData = DataCenter.Instance.PlayerData;
-        Transform uiRoot = UIManager.Instance.UIRoot;
-        playerData.UICameraTrans = new GameObject("UICamera", typeof(Camera)).transform;
+        // Reaching DataCenter loads the save, or starts a new player.
+        DataCenter.Instance.PlayerData.UICameraTrans = new GameObject("UICamera", typeof(Camera)).transform;
 
         GameObject mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(SmoothFollow));
         mainCamera.tag = "MainCamera";
 
-        PoolsManager pools = MonoSingleton<PoolsManager>.Instance;
-        AudioManager audio = AudioManager.Instance;
+        // The pools are filled with one copy of each effect before anything plays.
         MonoSingleton<EffectManager>.Instance.PreloadEffect();
         GameSceneManager.Instance.Init();
     }

@@ -228,25 +228,25 @@ public class ScreenTests : GameTest, IProp
     {
         Show<RushModPanel>();
         GuidePanel guide = Show<GuidePanel>();
-        GameObject pet = Find("RushModPanel/RoleChoose/useImg");
-        GameObject begin = Find("RushModPanel/RoleChoose/RoleRawImg");
+        GameObject first = Find("RushModPanel/RoleChoose/useImg");
+        GameObject second = Find("RushModPanel/RoleChoose/RoleRawImg");
         guide.StartStep2();
         Engine.Run(3.1f);
         Assert.Contains(2, Player.FinishedGuides);
 
-        guide.StartStep3(pet);
+        guide.StartStep3(first);
         Assert.Equal(new Color(0, 0, 0, 0.7f), Find("GuidePanel/Mask").GetComponent<Image>().color);
-        Assert.NotNull(pet.GetComponent<Canvas>());
-        Assert.NotNull(pet.transform.Find("tempPoint"));
-        Engine.Click(pet);
+        Assert.NotNull(first.GetComponent<Canvas>());
+        Assert.NotNull(first.transform.Find("tempPoint"));
+        Engine.Click(first);
         Assert.Contains(3, Player.FinishedGuides);
 
-        guide.StartStep8(begin);
-        Engine.Click(begin);
+        guide.StartStep8(second);
+        Engine.Click(second);
         Assert.Contains(8, Player.FinishedGuides);
-        Assert.Null(begin.GetComponent<Canvas>());
+        Assert.Null(second.GetComponent<Canvas>());
         guide.Hide();
-        Assert.Null(pet.transform.Find("tempPoint"));
+        Assert.Null(first.transform.Find("tempPoint"));
     }
 
     [Fact]
