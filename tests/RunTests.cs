@@ -371,6 +371,7 @@ public class RunTests : GameTest, IProp
     public void EffectsPlayRecycleAndStop()
     {
         EffectManager effects = MonoSingleton<EffectManager>.Instance;
+        Assert.Equal(typeof(EffectNameDef).GetFields().Length, MonoSingleton<PoolsManager>.Instance.GetPoolByName("EffectPool").transform.childCount);
         Transform parent = new GameObject("Target").transform;
         Transform once = effects.PlayEffect(parent, "40007");
         Transform loop = effects.PlayEffect(new Vector3(5, 0, 0), "40013", true);
