@@ -238,6 +238,8 @@ public class RunTests : GameTest, IProp
     public void BellRewardsOncePullsItemsAndDespawns()
     {
         StandingRun();
+        SectionDetail section = SectionDetailsCache.Instance.GetDetails(null);
+        section.pIsInit = true;
         Transform bell = Spawn("10016", 0, 0.5f);
         Transform coin = Spawn("10001", 6, 3);
         Engine.Run(0.1f);
@@ -247,6 +249,7 @@ public class RunTests : GameTest, IProp
         Assert.False(coin.gameObject.activeSelf);
         Assert.Equal(30, GameData.Instance.Score);
         Assert.Equal(1, GameData.Instance.ItemVoiceIndex);
+        Assert.Equal(new List<int> { 0 }, section.pDeactivity);
         Transform check = Object.FindObjectOfType<BellCheck>().transform;
         Assert.Equal(8f, check.GetComponent<SphereCollider>().radius);
         Engine.Run(7.5f);
