@@ -174,6 +174,7 @@ public static class Engine
 
     static void Deactivate(GameObject go)
     {
+        ForgetContacts(c => c.gameObject == go);
         foreach (var c in go.m_Components.ToArray())
             if (c is MonoBehaviour mb) { Sleep(mb, false); StopCos(k => k.m_Owner == mb); }
         foreach (var ch in go.m_Transform.m_Children.ToArray())
@@ -320,16 +321,25 @@ public static class Engine
         }
     }
 
+    // The second side is told only while the first side's handler left both colliders valid.
     static void SendPair(string message, Collider a, Collider b)
     {
         SendTo(a.gameObject, message, b);
-        SendTo(b.gameObject, message, a);
+        if (Valid(a) && Valid(b)) SendTo(b.gameObject, message, a);
+    }
+
+    // A collider that is switched off leaves its contacts, so it enters again when it comes back.
+    internal static void ForgetContacts(Func<Collider, bool> gone)
+    {
+        foreach (var key in new List<long>(s_Contacts.Keys))
+            if (gone(s_Contacts[key].Key) || gone(s_Contacts[key].Value)) s_Contacts.Remove(key);
     }
 
     static void SendTo(GameObject go, string message, Collider other)
     {
         foreach (var c in go.m_Components.ToArray())
-            if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.m_Enabled) Send(mb, message, other);
+            // Like Unity, trigger messages reach disabled scripts too.
+            if (c is MonoBehaviour mb && !mb.m_Destroyed) Send(mb, message, other);
     }
     #endregion
 

@@ -5,7 +5,8 @@ namespace UnityEngine;
 
 public class Collider : Component
 {
-    public bool enabled { get; set; } = true;
+    bool m_Enabled = true;
+    public bool enabled { get => m_Enabled; set { m_Enabled = value; if (!value) Engine.ForgetContacts(c => c == this); } }
     public bool isTrigger { get; set; }
     // World AABB (min, max); false when the shape takes no part in overlap tests.
     internal virtual bool Box(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }

@@ -267,7 +267,7 @@ public class RunTests : GameTest, IProp
         Assert.False(coin.gameObject.activeSelf);
         hero.DeDash();
         hero.Magnet(10005);
-        MagnetCheck outer = hero.transform.Find("MagnetBox").GetComponent<MagnetCheck>();
+        SphereCollider outer = hero.transform.Find("MagnetBox").GetComponent<SphereCollider>();
         outer.enabled = false;
         coin = Spawn("10002", 1.5f);
         Engine.Run(1f);
