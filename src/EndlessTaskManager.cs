@@ -13,7 +13,8 @@ public class EndlessTaskManager : SingletonNoMono<EndlessTaskManager>
     public void SendTaskMsg(EnumDataDef.EndlessTaskType type, int count)
     {
         PlayerData data = DataCenter.Instance.PlayerData;
-        AddCount(data, ConfigDataT<DayMissionData>.dataMap, m => m.taskType, m => m.parameter, type, count);
+        // Only today's drawn daily tasks count.
+        AddCount(data, ConfigDataT<DayMissionData>.dataMap, m => m.taskType, m => m.parameter, type, count, data.DailyNum);
         AddCount(data, ConfigDataT<GrowMissionData>.dataMap, m => m.taskType, m => m.parameter, type, count);
         AddCount(data, ConfigDataT<RecordMissionData>.dataMap, m => m.taskType, m => m.parameter, type, count);
     }
@@ -24,11 +25,11 @@ public class EndlessTaskManager : SingletonNoMono<EndlessTaskManager>
     }
 
     private static void AddCount<T>(PlayerData data, Dictionary<int, T> missions, Func<T, EnumDataDef.EndlessTaskType> taskType,
-        Func<T, int> parameter, EnumDataDef.EndlessTaskType type, int count)
+        Func<T, int> parameter, EnumDataDef.EndlessTaskType type, int count, List<int> only = null)
     {
         foreach (KeyValuePair<int, T> kv in missions)
         {
-            if (taskType(kv.Value) != type)
+            if (taskType(kv.Value) != type || only != null && !only.Contains(kv.Key))
             {
                 continue;
             }

@@ -45,13 +45,11 @@ public class LobbyTests : GameTest
         Assert.False(Find("RushModPanel/RoleChoose/RoleList").transform.GetChild(1).Find("Img").gameObject.activeSelf);
         Assert.Equal(UIButtonDotMode.Get, ModeButton.ButtonMode);
 
-        PlayerData data = Player;
-        data.AllAdd(10041, 4000);
         Click("RushModPanel/RoleChoose/UpRolebtn");
         Assert.True(Find("TipPanel/CancelBtn").activeSelf);
         Click("TipPanel/ConfirmBtn");
         Assert.True(DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(2101));
-        Assert.Equal(1000, Player.GetProp(10041));
+        Assert.Equal(50, Player.GetProp(10042));
         Assert.True(IsShown<GetPropPanel>());
         Assert.Equal(UIButtonDotMode.Using, ModeButton.ButtonMode);
 
@@ -67,25 +65,27 @@ public class LobbyTests : GameTest
     public void BuyingARoleShortOrGiftOnly()
     {
         Show<RushModPanel>();
-        Click("RushModPanel/RoleChoose/RightBtn");
+        Click("RushModPanel/RoleChoose/LeftBtn");
         Click("RushModPanel/RoleChoose/UpRolebtn");
         Click("TipPanel/ConfirmBtn");
         Engine.Frame();
         Assert.Equal("金币不足！", Find("TipPanel/Info").GetComponent<Text>().text);
         Assert.False(Find("TipPanel/CancelBtn").activeSelf);
         Assert.Equal(2000, Player.GetProp(10041));
+        Assert.False(DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(4101));
         Click("TipPanel/ConfirmBtn");
 
-        Click("RushModPanel/RoleChoose/RightBtn");
+        Click("RushModPanel/RoleChoose/LeftBtn");
         Click("RushModPanel/RoleChoose/UpRolebtn");
         Assert.True(IsShown<RolePackagePanel>());
 
-        Click("RushModPanel/RoleChoose/RightBtn");
+        Player.Props[10042] = 10;
+        Click("RushModPanel/RoleChoose/LeftBtn");
         Click("RushModPanel/RoleChoose/UpRolebtn");
         Click("TipPanel/ConfirmBtn");
         Engine.Frame();
         Assert.True(IsShown<ShopPanel>());
-        Assert.False(DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(4101));
+        Assert.Equal(10, Player.GetProp(10042));
     }
 
     [Fact]

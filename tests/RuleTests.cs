@@ -59,11 +59,13 @@ public class RuleTests : GameTest
     [Fact]
     public void RunEventsMoveTasksToClaimableAndClaimGrantsTheFirstReward()
     {
+        Player.DailyNum = new List<int> { 52103 };
         EndlessTaskManager.Instance.SendTaskMsg(EnumDataDef.EndlessTaskType.MagnetCnt, 14);
         Assert.Equal(0, Player.TaskState[52103]);
         EndlessTaskManager.Instance.SendTaskMsg(EnumDataDef.EndlessTaskType.MagnetCnt, 1);
         Assert.Equal(1, Player.TaskState[52103]);
         Assert.Equal(15, Player.TaskCount[52103]);
+        Assert.Equal(0, Player.TaskCount[52108]);
         new TaskLogic().TaskLogicCanGetProp(52103);
         Assert.Equal(2, Player.TaskState[52103]);
         Assert.Equal(2300, Player.GetProp(10041));

@@ -101,12 +101,12 @@ public class RunTests : GameTest, IProp
         Assert.Equal(1, c.JumpCount);
         Assert.Equal(1, GameData.Instance.SingleJumprNum);
         Assert.True(Saw("[audio] play role_jump") && Saw("[anim] Body trigger Jump1Trigger"));
-        Assert.Equal(1, Player.TaskCount[52101]);
+        Assert.Equal(1, Player.TaskCount[52201]);
         Assert.Equal(2, GameData.Instance.Score);
         Key(KeyCode.UpArrow);
         Assert.Equal(2, c.JumpCount);
         Assert.True(Saw("[fx] 40003 play"));
-        Assert.Equal(1, Player.TaskCount[52102]);
+        Assert.Equal(1, Player.TaskCount[52202]);
         Key(KeyCode.UpArrow);
         Assert.Equal(2, c.JumpCount);
         Assert.Equal(6, GameData.Instance.Score);
@@ -324,6 +324,7 @@ public class RunTests : GameTest, IProp
     public void WoodenBoxIsSolidBreaksOrStucks()
     {
         PropManager.Instance.RegisterNotify(this);
+        Player.DailyNum = new List<int> { 52105 };
         ZhuzhuXia hero = StandingRun();
         hero.AnimController.CurAnimState = Drop1;
         Transform box = Spawn("10012", 0, 0.5f);
