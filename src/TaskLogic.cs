@@ -54,11 +54,16 @@ public class TaskLogic
 
     #region Claim and go
     /// <summary>
-    /// Grants the task's first reward and marks it claimed.
+    /// Grants the task's first reward and marks it claimed, once.
     /// </summary>
     public void TaskLogicCanGetProp(int missionId)
     {
         PlayerData data = DataCenter.Instance.PlayerData;
+        // A row left on screen from an earlier build of the tab must not pay a claimed task again.
+        if (data.TaskState[missionId] == 2)
+        {
+            return;
+        }
         Dictionary<int, int> reward = RewardOf(missionId);
         if (reward != null)
         {

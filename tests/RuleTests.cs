@@ -67,6 +67,7 @@ public class RuleTests : GameTest
         Assert.Equal(15, Player.TaskCount[52103]);
         Assert.Equal(0, Player.TaskCount[52108]);
         new TaskLogic().TaskLogicCanGetProp(52103);
+        new TaskLogic().TaskLogicCanGetProp(52103);
         Assert.Equal(2, Player.TaskState[52103]);
         Assert.Equal(2300, Player.GetProp(10041));
         EndlessTaskManager.Instance.SendTaskMsg(EnumDataDef.EndlessTaskType.MagnetCnt, 20);
