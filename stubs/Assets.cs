@@ -5,7 +5,6 @@ namespace UnityEngine;
 
 public class TextAsset : Object
 {
-    public TextAsset() : this("") { }
     public TextAsset(string text) { this.text = text; }
     public string text { get; }
 }
@@ -23,8 +22,6 @@ public class Texture : Object
     public int height { get; set; }
 }
 
-public class Texture2D : Texture { }
-
 public class RenderTexture : Texture
 {
     public int depth { get; set; }
@@ -36,5 +33,4 @@ public class Material : Object
     readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
     public void SetColor(string propertyName, Color value) { m_Colors[propertyName] = value; }
     public Color GetColor(string propertyName) => m_Colors.TryGetValue(propertyName, out var c) ? c : Color.white;
-    public Color color { get => GetColor("_Color"); set { SetColor("_Color", value); } }
 }

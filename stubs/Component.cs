@@ -11,14 +11,11 @@ public class Component : Object
     public GameObject gameObject => m_GameObject;
     public Transform transform => m_GameObject.m_Transform;
     public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-    public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
     public bool CompareTag(string t) => m_GameObject.tag == t;
     public T GetComponent<T>() => m_GameObject.GetComponent<T>();
     public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-    public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 }
 
 public class Behaviour : Component
@@ -37,7 +34,6 @@ public class Behaviour : Component
             }
         }
     }
-    public bool isActiveAndEnabled => m_Enabled && m_GameObject.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour
@@ -56,15 +52,12 @@ public class MonoBehaviour : Behaviour
     }
     public void StopCoroutine(string methodName) { Engine.StopCos(c => c.m_Owner == this && c.m_Method == methodName); }
     public void StopCoroutine(IEnumerator routine) { Engine.StopCos(c => c.m_Owner == this && c.m_Routine == routine); }
-    public void StopCoroutine(Coroutine routine) { Engine.StopCos(c => c == routine); }
     public void StopAllCoroutines() { Engine.StopCos(c => c.m_Owner == this); }
     #endregion
 
     #region Invoke
     public void Invoke(string methodName, float time) { Engine.s_Invokes.Add(new Engine.PendingInvoke { Owner = this, Method = methodName, Due = Time.time + time, Frame = Time.frameCount }); }
-    public void CancelInvoke() { Engine.s_Invokes.RemoveAll(i => i.Owner == this); }
     public void CancelInvoke(string methodName) { Engine.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
-    public bool IsInvoking(string methodName) => Engine.s_Invokes.Exists(i => i.Owner == this && i.Method == methodName);
     #endregion
 }
 

@@ -8,16 +8,13 @@ namespace UnityEngine;
 public class Renderer : Component
 {
     [NonSerialized] Material m_Material;
-    public bool enabled { get; set; } = true;
     public Material material { get => m_Material ?? (m_Material = new Material()); set => m_Material = value; }
 }
-public class MeshRenderer : Renderer { }
 public class SkinnedMeshRenderer : Renderer { }
 
 public class Animator : Behaviour
 {
     [NonSerialized] readonly HashSet<string> m_Triggers = new HashSet<string>();
-    public float speed { get; set; } = 1f;
     public void SetTrigger(string name) { m_Triggers.Add(name); Engine.Write("[anim] " + this.name + " trigger " + name); }
     public void ResetTrigger(string name) { m_Triggers.Remove(name); }
     public bool IsTriggerSet(string name) => m_Triggers.Contains(name);
@@ -26,16 +23,13 @@ public class Animator : Behaviour
 public class AnimationState
 {
     public float time { get; set; }
-    public float speed { get; set; } = 1f;
-    public string name { get; set; }
 }
 
 public class Animation : Behaviour, IEnumerable
 {
-    public string clip = "Default";
     [NonSerialized] AnimationState m_State;
     [NonSerialized] bool m_Playing;
-    AnimationState State { get { return m_State ?? (m_State = new AnimationState { name = clip }); } }
+    AnimationState State { get { return m_State ?? (m_State = new AnimationState()); } }
     public bool isPlaying => m_Playing;
     public bool Play() { m_Playing = true; Engine.Write("[anim] " + name + " play"); return true; }
     public void Stop() { m_Playing = false; }
@@ -54,8 +48,6 @@ public class ParticleSystem : Component
     public float duration { get; set; } = 1f;
     public bool isPlaying => m_Playing;
     public void Play() { m_Playing = true; Engine.Write("[fx] " + name + " play"); }
-    public void Stop() { m_Playing = false; }
-    public void Clear() { }
     public void Simulate(float t, bool withChildren, bool restart) { }
 }
 
@@ -65,8 +57,6 @@ public class AudioSource : Behaviour
     [NonSerialized] float m_StartedAt;
     public AudioClip clip { get; set; }
     public bool loop { get; set; }
-    public float volume { get; set; } = 1f;
-    public bool mute { get; set; }
     // A non-looping source stops by itself after its clip's length (unscaled time).
     public bool isPlaying
     {
@@ -80,8 +70,6 @@ public class AudioSource : Behaviour
         m_Playing = false;
     }
 }
-
-public class AudioListener : Behaviour { }
 
 public class Camera : Behaviour
 {

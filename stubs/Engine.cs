@@ -45,7 +45,7 @@ public static class Engine
         s_KeysDown.Clear(); s_KeysHeld.Clear(); s_KeysUp.Clear(); s_Pressed.Clear(); s_Releasing.Clear();
         Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0;
         Time.timeScale = 1; Time.frameCount = 0; s_FixedAcc = 0;
-        Application.loadedLevelName = "Main"; Application.loadedLevel = 0;
+        Application.loadedLevelName = "Main";
         QuitRequested = false;
         Lines.Clear();
     }
@@ -283,7 +283,6 @@ public static class Engine
             s_Levels.Remove(l);
             if (!s_LevelIndex.TryGetValue(l.Name, out int index)) s_LevelIndex[l.Name] = index = s_LevelIndex.Count;
             Application.loadedLevelName = l.Name;
-            Application.loadedLevel = index;
             l.Op.progress = 1; l.Op.isDone = true;
             foreach (var mb in LiveBehaviours()) if (!mb.m_Destroyed && mb.gameObject.Live) Send(mb, "OnLevelWasLoaded", index);
         }

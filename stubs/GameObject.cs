@@ -47,21 +47,6 @@ public sealed class GameObject : Object
         Engine.LiveChanged(this, was);
     }
 
-    public static GameObject Find(string name)
-    {
-        int i = name.IndexOf('/');
-        foreach (var go in Engine.LiveObjects())
-        {
-            if (i < 0) { if (go.name == name) return go; }
-            else if (go.m_Transform.m_Parent == null && go.name == name.Substring(0, i))
-            {
-                var t = go.m_Transform.Find(name.Substring(i + 1));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-        }
-        return null;
-    }
-
     #region Components
     void Attach(Component c)
     {
@@ -113,12 +98,6 @@ public sealed class GameObject : Object
         foreach (var c in m_Components) if (type.IsInstanceOfType(c)) return c;
         return null;
     }
-    public T[] GetComponents<T>()
-    {
-        var list = new List<T>();
-        foreach (var c in m_Components) if (c is T t) list.Add(t);
-        return list.ToArray();
-    }
     public T GetComponentInChildren<T>(bool includeInactive = false)
     {
         var all = GetComponentsInChildren<T>(includeInactive);
@@ -135,15 +114,6 @@ public sealed class GameObject : Object
         if (!inactive && !go.activeInHierarchy) return;
         foreach (var c in go.m_Components) if (c is T t) list.Add(t);
         foreach (var ch in go.m_Transform.m_Children) Collect(ch.gameObject, inactive, list);
-    }
-    public T GetComponentInParent<T>()
-    {
-        for (var t = m_Transform; t != null; t = t.m_Parent)
-        {
-            var c = t.gameObject.GetComponent<T>();
-            if (c != null && !(c is Object o && o == null)) return c;
-        }
-        return default(T);
     }
     #endregion
 }

@@ -1,7 +1,7 @@
 // Stand-in for namespaces the game only imports (DOTween, UnityEngine.Rendering/Profiling/Events): one harmless type each so `using` resolves.
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutQuad, InQuad }
+    public enum Ease { Linear }
 }
 
 namespace DG.Tweening.Plugins.Options
@@ -16,11 +16,7 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine.Profiling
 {
-    public static class Profiler
-    {
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
-    }
+    public static class Profiler { }
 }
 
 namespace UnityEngine.Events

@@ -11,7 +11,7 @@ public class Object
     internal bool m_Destroyed;
 
     public virtual string name { get => m_Name; set => m_Name = value; }
-    public int GetInstanceID() => m_Id;
+    internal int GetInstanceID() => m_Id;
     public override int GetHashCode() => m_Id;
     public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -23,7 +23,6 @@ public class Object
     }
     public static bool operator !=(Object a, Object b) => !(a == b);
     public override bool Equals(object other) => other is Object o ? this == o : other == null && m_Destroyed;
-    public static implicit operator bool(Object o) => !IsNull(o);
 
     #region Destroy
     public static void Destroy(Object obj)
@@ -33,14 +32,10 @@ public class Object
         else if (obj is Component c) { if (!(c is Transform)) c.gameObject.RemoveComponent(c); }
         else obj.m_Destroyed = true;
     }
-    public static void Destroy(Object obj, float t) { Destroy(obj); }
     public static void DestroyImmediate(Object obj) { Destroy(obj); }
-    public static void DontDestroyOnLoad(Object target) { }
     #endregion
 
     #region Instantiate
-    public static Object Instantiate(Object original) => Cloner.Clone(original, null);
-    public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent);
     public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
     public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent); }
     #endregion

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics: colliders as world boxes/spheres for trigger checks, Rigidbody without simulation, Physics.Raycast against box colliders.
+// Stand-in for Unity's physics: colliders as world boxes/spheres for trigger checks, Physics.Raycast against box colliders.
 using System;
 
 namespace UnityEngine;
@@ -61,25 +61,14 @@ public class SphereCollider : Collider
 
 public class CharacterController : Collider { }
 
-public class Rigidbody : Component
-{
-    public bool isKinematic { get; set; }
-}
-
 public struct RaycastHit
 {
     public float distance { get; internal set; }
     public Vector3 point { get; internal set; }
-    public Collider collider { get; internal set; }
-    public Transform transform => collider == null ? null : collider.transform;
 }
 
 public static class Physics
 {
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-    {
-        return Raycast(origin, direction, out hitInfo, maxDistance, -1);
-    }
     // Slab test against enabled BoxColliders of live objects on the masked layers; a box holding the origin is not hit.
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
     {
@@ -100,7 +89,7 @@ public static class Physics
                 if (t0 <= maxDistance && t0 < best)
                 {
                     best = t0;
-                    hitInfo = new RaycastHit { distance = t0, point = origin + d * t0, collider = box };
+                    hitInfo = new RaycastHit { distance = t0, point = origin + d * t0 };
                 }
             }
         }

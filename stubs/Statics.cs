@@ -18,10 +18,8 @@ public static class Time
 
 public enum KeyCode
 {
-    None, Backspace, Tab, Return, Escape, Space, Delete, UpArrow, DownArrow, RightArrow, LeftArrow,
-    Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-    A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt, Mouse0, Mouse1
+    Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow,
+    A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 }
 
 public static class Input
@@ -34,8 +32,6 @@ public static class Input
 public static class Application
 {
     public static string loadedLevelName { get; internal set; } = "Main";
-    public static int loadedLevel { get; internal set; }
-    public static bool isPlaying => true;
     public static AsyncOperation LoadLevelAsync(string levelName) => Engine.LoadLevel(levelName);
     public static void Quit() { Engine.QuitRequested = true; }
     public static string persistentDataPath
@@ -55,7 +51,6 @@ public static class Resources
     static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
     public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-    public static Object Load(string path) => Load(path, typeof(Object));
     public static Object Load(string path, Type type)
     {
         string key = type.FullName + "|" + path;
@@ -87,19 +82,13 @@ public static class Debug
     public static void Log(object message) { Engine.Write("[log] " + message); }
     public static void LogWarning(object message) { Log(message); }
     public static void LogError(object message) { Log(message); }
-    public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 }
 
 public static class Gizmos
 {
-    public static Color color { get; set; }
     public static void DrawLine(Vector3 from, Vector3 to) { }
 }
 
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }

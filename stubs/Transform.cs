@@ -18,8 +18,7 @@ public class Transform : Component, IEnumerable
     public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
     public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
     public Quaternion rotation { get => m_LocalRotation; set => m_LocalRotation = value; }
-    public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set { m_LocalRotation = Quaternion.Euler(value); } }
-    public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
+    internal Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set { m_LocalRotation = Quaternion.Euler(value); } }
     public Vector3 position
     {
         get => m_Parent == null ? m_LocalPosition : m_Parent.position + Vector3.Scale(m_Parent.lossyScale, m_LocalPosition);
@@ -29,7 +28,6 @@ public class Transform : Component, IEnumerable
     static float Div(float a, float b) => b == 0 ? 0 : a / b;
     static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z));
     public void Rotate(Vector3 eulers) { localEulerAngles = m_LocalRotation.m_Euler + eulers; }
-    public void Translate(Vector3 translation) { position += translation; }
     #endregion
 
     #region Hierarchy
@@ -62,7 +60,7 @@ public class Transform : Component, IEnumerable
         m_Children.AddRange(old.m_Children);
         foreach (var c in m_Children) c.m_Parent = this;
     }
-    public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
+    internal Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
     public int childCount => m_Children.Count;
     public Transform GetChild(int index) => m_Children[index];
     public Transform Find(string n)
@@ -78,13 +76,7 @@ public class Transform : Component, IEnumerable
         return t;
     }
     public Transform FindChild(string n) => Find(n);
-    public bool IsChildOf(Transform p)
-    {
-        for (var t = this; t != null; t = t.m_Parent) if (t == p) return true;
-        return false;
-    }
-    public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-    public void SetSiblingIndex(int index)
+    internal void SetSiblingIndex(int index)
     {
         if (m_Parent == null) return;
         var list = m_Parent.m_Children;
@@ -92,7 +84,6 @@ public class Transform : Component, IEnumerable
         list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
     }
     public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-    public void SetAsFirstSibling() { SetSiblingIndex(0); }
     public IEnumerator GetEnumerator() => new List<Transform>(m_Children).GetEnumerator();
     #endregion
 }
@@ -101,10 +92,5 @@ public sealed class RectTransform : Transform
 {
     internal RectTransform() { }
     public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-    public Vector2 anchoredPosition
-    {
-        get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
-        set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
-    }
     public Rect rect { get { var s = sizeDelta; return new Rect(-s.x / 2, -s.y / 2, s.x, s.y); } }
 }

@@ -9,14 +9,12 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public GameObject pointerPress { get; set; }
-        public Vector2 position { get; set; }
     }
     public class EventTrigger : MonoBehaviour
     {
         public virtual void OnPointerClick(PointerEventData eventData) { }
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
     }
 }
@@ -45,23 +43,18 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
     }
     public class Selectable : UIBehaviour { }
-    public class Button : Selectable { }
     public class Slider : Selectable
     {
         float m_Value;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public float value { get => m_Value; set { m_Value = Mathf.Clamp(value, minValue, maxValue); } }
+        public float value { get => m_Value; set { m_Value = Mathf.Clamp01(value); } }
     }
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content { get; set; }
         public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
     }
     public abstract class LayoutGroup : UIBehaviour { }
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GraphicRaycaster : BaseRaycaster { }
 }
