@@ -16,9 +16,11 @@ public class GSGame : GameStateBase
         GoToScene("GameScreen", true);
     }
 
+    /// <summary>
+    /// The run's data was cleared by GameInterface.OnLevelGoingUnload while the level reloaded.
+    /// </summary>
     protected override void OnSceneReady()
     {
-        GameData.Instance.Clear();
         Role role = SingletonNoMono<RoleService>.Instance.CreateRole(DataCenter.Instance.RoleDataHandle.curRoleID);
         SingletonNoMono<PetService>.Instance.CreatPet(DataCenter.Instance.PetDataHandle.curPetId);
         UIManager.Instance.ShowPanel<GamePanel>();
