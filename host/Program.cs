@@ -30,6 +30,7 @@ static class Program
                 Console.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
             }
         }
+        Application.Quit();
     }
 
     static bool Run(string[] w)

@@ -46,6 +46,12 @@ public class GameInterface : MonoBehaviour
         if (GameStateManager.Instance.pCurrentGS != null) GameStateManager.Instance.pCurrentGS.OnLevelLoaded();
     }
 
+    // Panels change PlayerData in place (the settings toggles, the first-win flag): quitting saves it.
+    void OnApplicationQuit()
+    {
+        DataCenter.Instance.Save();
+    }
+
     public void DoCoroutine(Func<ParamTable, IEnumerator> method, ParamTable pt)
     {
         StartCoroutine(method(pt));

@@ -85,6 +85,14 @@ public static class Engine
 
     public static void PressKey(KeyCode key) { s_Pressed.Add(key); }
 
+    // Application.Quit: every live script hears OnApplicationQuit once, then the host ends.
+    public static void Quit()
+    {
+        if (QuitRequested) return;
+        QuitRequested = true;
+        foreach (var mb in LiveBehaviours()) if (Usable(mb)) Send(mb, "OnApplicationQuit");
+    }
+
     static bool Usable(MonoBehaviour mb) => !mb.m_Destroyed && mb.m_Enabled && mb.m_Awoken && mb.gameObject.Live;
 
     static void DoStart(MonoBehaviour mb)

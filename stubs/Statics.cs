@@ -33,7 +33,7 @@ public static class Application
 {
     public static string loadedLevelName { get; internal set; } = "Main";
     public static AsyncOperation LoadLevelAsync(string levelName) => Engine.LoadLevel(levelName);
-    public static void Quit() { Engine.QuitRequested = true; }
+    public static void Quit() { Engine.Quit(); }
     public static string persistentDataPath
     {
         get

@@ -221,4 +221,19 @@ public class LobbyTests : GameTest
         Click("SettingPanel/AboutBtn");
         Assert.True(IsShown<AboutUSPanel>());
     }
+
+    [Fact]
+    public void QuitSavesWhatPanelsChangedInPlace()
+    {
+        Player.IsThirdPassFirstWin = true;
+        Show<RushModPanel>();
+        Show<SettingPanel>();
+        Click("SettingPanel/ToggleItem2");
+        Click("SettingPanel/Close");
+        Key(KeyCode.Escape);
+        Boot();
+        Assert.Equal(1, Player.GameCtlState);
+        Assert.False(Player.IsSoundOpen);
+        Assert.False(Player.IsThirdPassFirstWin);
+    }
 }
