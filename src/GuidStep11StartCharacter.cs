@@ -12,11 +12,17 @@ public class GuidStep11StartCharacter : GuideStepBase
 
     public override void Start(GuidePanel panel)
     {
+        KeepClick(mUpRoleBtn.gameObject);
         panel.StartStep11(mUpRoleBtn.gameObject);
     }
 
     public override bool IsDone(int finishedStep)
     {
-        return finishedStep == 11;
+        if (finishedStep != 11)
+        {
+            return false;
+        }
+        GiveBackClick(true);
+        return true;
     }
 }

@@ -12,11 +12,17 @@ public class GuidStep18StartPet : GuideStepBase
 
     public override void Start(GuidePanel panel)
     {
+        KeepClick(mPetBtn.gameObject);
         panel.StartStep18(mPetBtn.gameObject);
     }
 
     public override bool IsDone(int finishedStep)
     {
-        return finishedStep == 18;
+        if (finishedStep != 18)
+        {
+            return false;
+        }
+        GiveBackClick(true);
+        return true;
     }
 }

@@ -7,6 +7,8 @@ public class GuideManager : SingletonNoMono<GuideManager>
 
     public void StartGuide(GuideStepBase step)
     {
+        // A step started over an unfinished one (the lobby shown again) gets the button back first.
+        if (mCurStep != null) mCurStep.GiveBackClick(false);
         // Set before Start, because a step may finish inside Start.
         mCurStep = step;
         GuidePanel panel = UIManager.Instance.ShowPanel<GuidePanel>();

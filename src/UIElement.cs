@@ -46,11 +46,25 @@ public class UIElement : MonoBehaviour
 
     #endregion
 
+    /// <summary>
+    /// How many elements are inside their OnShow; GameStateManager holds a state change until none is.
+    /// </summary>
+    public static int ShowsRunning { get; private set; }
+
     public void Show()
     {
         gameObject.SetActive(true);
-        OnShow();
+        ShowsRunning++;
+        try
+        {
+            OnShow();
+        }
+        finally
+        {
+            ShowsRunning--;
+        }
         PlayShowAnimation();
+        if (ShowsRunning == 0) GameStateManager.Instance.RunHeldChange();
     }
 
     /// <summary>

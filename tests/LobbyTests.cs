@@ -117,21 +117,38 @@ public class LobbyTests : GameTest
         Click("RushModPanel/RoleChoose/UpRolebtn");
         Assert.Contains(11, Player.FinishedGuides);
         Assert.False(IsShown<GuidePanel>());
+        // The guided press does what the button does without the guide, and so do later presses.
+        Assert.True(IsShown<CharacterPanel>() && !IsShown<RushModPanel>());
+        Panel<CharacterPanel>().Hide();
+        Show<RushModPanel>();
+        Click("RushModPanel/RoleChoose/UpRolebtn");
+        Assert.True(IsShown<CharacterPanel>());
 
-        Panel<RushModPanel>().Hide();
         data.GuideGroup[4] = 1;
+        Show<RushModPanel>();
         Show<RushModPanel>();
         Click("RushModPanel/ListInfo/PetBtn");
         Assert.Contains(18, Player.FinishedGuides);
         Assert.False(IsShown<GuidePanel>());
+        Assert.True(IsShown<PetPanel>() && !IsShown<RushModPanel>());
+    }
 
-        Panel<RushModPanel>().Hide();
+    [Fact]
+    public void GuideSkipsToLevelSelectWhenTheRoleIsOwned()
+    {
+        PlayerData data = Player;
         data.GuideGroup[3] = 1;
-        data.GuideGroup[4] = 0;
         data.AllAdd(3101);
+        DataCenter.Instance.PlayerData = data;
+        Boot();
         Show<RushModPanel>();
         Assert.Equal(1, Player.SuperQiangBought);
         Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
+        Assert.True(IsShown<PassSelectPanel>() && IsShown<CommonPanel>() && !IsShown<RushModPanel>());
+
+        Player.GuideGroup[4] = 1;
+        Show<RushModPanel>();
+        Assert.Equal(5, Find("RushModPanel/RoleChoose/RoleList").transform.childCount);
     }
 
     [Fact]
