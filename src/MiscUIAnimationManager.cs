@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,9 +7,10 @@ using UnityEngine;
 public class MiscUIAnimationManager : SingletonNoMono<MiscUIAnimationManager>
 {
     private int mEffectCount;
+    private readonly Dictionary<UIElement, List<GameObject>> mBoxEffects = new Dictionary<UIElement, List<GameObject>>();
 
     /// <summary>
-    /// Plays the effect view prefabPath under parent; loop keeps it playing.
+    /// Plays the effect view prefabPath under parent; loop keeps it playing. It goes when box hides.
     /// </summary>
     public EffectSometing PlayEffect(Transform parent, string prefabPath, Vector3 scale, UIBoxBase box, bool loop)
     {
@@ -22,6 +24,11 @@ public class MiscUIAnimationManager : SingletonNoMono<MiscUIAnimationManager>
         go.name = view.name;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = scale;
+        if (box != null)
+        {
+            if (!mBoxEffects.ContainsKey(box)) mBoxEffects[box] = new List<GameObject>();
+            mBoxEffects[box].Add(go);
+        }
         effect.pSystem = go.GetComponent<ParticleSystem>();
         if (effect.pSystem != null)
         {
@@ -30,5 +37,19 @@ public class MiscUIAnimationManager : SingletonNoMono<MiscUIAnimationManager>
         }
         effect.EffectID = ++mEffectCount;
         return effect;
+    }
+
+    /// <summary>
+    /// Removes the effects played for the box; UIElement.Hide calls it.
+    /// </summary>
+    public void RemoveEffects(UIElement box)
+    {
+        List<GameObject> effects;
+        if (!mBoxEffects.TryGetValue(box, out effects))
+        {
+            return;
+        }
+        mBoxEffects.Remove(box);
+        foreach (GameObject go in effects) Object.Destroy(go);
     }
 }

@@ -3,6 +3,12 @@ using UnityEngine;
 
 public class PaymentPanel : UIBoxBase
 {
+    protected override void OnCreate()
+    {
+        base.OnCreate();
+        GetElement<UIButton>("CloseBtn").OnBindEventClick(go => Hide());
+    }
+
     protected override void OnShow()
     {
         base.OnShow();

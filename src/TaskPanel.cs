@@ -119,6 +119,7 @@ public class TaskPanel : UIBoxBase, IProp
     }
     private void DailyContext_Init()
     {
+        RemoveRows(Tab1DailyContext);
         if (Tab1DailyContext != null)
             Tab1DailyContext.Clear();
         // i is both the list index and the row name suffix. It stays valid only because the list
@@ -167,6 +168,7 @@ public class TaskPanel : UIBoxBase, IProp
         // tabs skip state 2.
         TaskLogic taskLogic = new TaskLogic();
         taskLogic.TaskLogic_GrowUPTask_Init();
+        RemoveRows(Tab2GrowContext);
         if (Tab2GrowContext != null)
             Tab2GrowContext.Clear();
         int i = 0;
@@ -198,6 +200,7 @@ public class TaskPanel : UIBoxBase, IProp
     {
         TaskLogic tasklogic = new TaskLogic();
         tasklogic.TaskLogic_AchievementTask_Init();
+        RemoveRows(Tab3AchieveContext);
         if (Tab3AchieveContext != null)
             Tab3AchieveContext.Clear();
         int i = 0;
@@ -222,6 +225,15 @@ public class TaskPanel : UIBoxBase, IProp
                 i++;
             }
         }
+    }
+
+    /// <summary>
+    /// A tab is rebuilt from scratch, so the rows of its earlier build go first.
+    /// </summary>
+    private static void RemoveRows(List<UITaskDot> rows)
+    {
+        foreach (UITaskDot row in rows)
+            Destroy(row.gameObject);
     }
 
     /// <summary>

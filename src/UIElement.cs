@@ -68,7 +68,8 @@ public class UIElement : MonoBehaviour
     }
 
     /// <summary>
-    /// A hidden element is left as it is, so OnHide runs once per showing.
+    /// A hidden element is left as it is, so OnHide runs once per showing. The UI effects played
+    /// for it go with it.
     /// </summary>
     public void Hide()
     {
@@ -77,6 +78,7 @@ public class UIElement : MonoBehaviour
             return;
         }
         OnHide();
+        MiscUIAnimationManager.Instance.RemoveEffects(this);
         gameObject.SetActive(false);
     }
 

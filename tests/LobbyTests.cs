@@ -11,6 +11,15 @@ public class LobbyTests : GameTest
 {
     static UIButtonDot ModeButton => Find("RushModPanel/RoleChoose/UpRolebtn").GetComponent<UIButtonDot>();
 
+    // One row a listed task in the tab, none left over from an earlier build.
+    static void AssertOneRowATask(string tab)
+    {
+        UITaskDot[] rows = Find("TaskPanel/Tab/" + tab + "/Viewport/Content").GetComponentsInChildren<UITaskDot>(true);
+        Assert.NotEmpty(rows);
+        Assert.Equal(rows.Length, rows.Select(r => r.index).Distinct().Count());
+        Assert.All(rows, r => Assert.NotEqual(2, Player.TaskState[r.index]));
+    }
+
     [Fact]
     public void StartShowsMainPanelForANewPlayer()
     {
@@ -180,11 +189,15 @@ public class LobbyTests : GameTest
         Assert.True(IsShown<GetPropPanel>());
         Assert.Equal(52302, row.index);
 
+        Click("TaskPanel/Tab/TabHead3_AchieveTacks");
+        AssertOneRowATask("TabChild3_AchieveTacks");
         Click("TaskPanel/Tab/TabHead1_DailyTasks");
         Assert.True(Find("TaskPanel/Tab/TabChild1_DailyTasks").activeSelf && !Find("TaskPanel/Tab/TabChild3_AchieveTacks").activeSelf);
         Click("TaskPanel/BackBtn");
         Assert.True(IsShown<RushModPanel>());
         Click("RushModPanel/ListInfo/DutyBtn");
+        Assert.Equal(8, Panel<TaskPanel>().GetComponentsInChildren<UITaskDot>(true).Count(r => r.name.StartsWith("Child1Info")));
+        AssertOneRowATask("TabChild1_DailyTasks");
         Engine.Click(Panel<TaskPanel>().GetComponentInChildren<UITaskDot>().transform.Find("GetBtn").gameObject);
         Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
         Assert.False(IsShown<TaskPanel>());

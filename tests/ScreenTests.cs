@@ -52,14 +52,19 @@ public class ScreenTests : GameTest, IProp
     }
 
     [Fact]
-    public void PaymentPanelStopsPlayWhileOpen()
+    public void PaymentPanelStopsPlayWhileOpenAndClosesFromItsButton()
     {
-        StartRun();
-        PaymentPanel panel = Show<PaymentPanel>();
-        Assert.False(GameData.Instance.IsPlaying);
-        panel.Hide();
+        GameStateManager.Instance.ChangeGS<GSSelect>();
+        Player.Energy = 4;
+        Click("PassSelectPanel/PassScrollView/Content/LevelItem01");
+        Assert.True(IsShown<PaymentPanel>());
+        Assert.Equal(0f, Time.timeScale);
+        Click("PaymentPanel/CloseBtn");
+        Assert.False(IsShown<PaymentPanel>());
         Assert.True(GameData.Instance.IsPlaying);
         Assert.Equal(1f, Time.timeScale);
+        Assert.IsType<GSSelect>(GameStateManager.Instance.pCurrentGS);
+        Assert.Equal(4, Player.Energy);
     }
 
     [Fact]
@@ -195,6 +200,7 @@ public class ScreenTests : GameTest, IProp
         Assert.False(IsShown<FreePackagePanel>());
         Assert.Equal(EnumDataDef.GiftState.PassWinSilverGift, GiftManager.Instance.giftState);
         GiftManager.Instance.GetBeautifulGift();
+        Assert.Equal(0, Find("FreePackagePanel/BG/Effect3").transform.childCount);
         Panel<FreePackagePanel>().Hide();
         GiftManager.Instance.GetBeautifulGift();
         Panel<FreePackagePanel>().Hide();
