@@ -7,8 +7,10 @@ public class ItemBase : MonoBehaviour
 
     public SectionDetail pParentSection { get; private set; }
 
+    // A pooled copy may come back with the section of its last use; its spawner sets a new one.
     public virtual void Init()
     {
+        pParentSection = null;
     }
 
     public virtual void GetItem()

@@ -38,7 +38,8 @@ public class RoleAnimController : AnimBaseController
             return;
         }
 
-        moveDelta.x = CurSpeed;
+        // A wooden box holds the run while the hero is stuck in it (WoodenBoxObs sets StuckState).
+        moveDelta.x = data.StuckState == 1 ? 0 : CurSpeed;
         moveDelta.y -= Gravity * dt;
         Vector3 pos = data.Player.position + moveDelta * dt;
         // Ground the base step has just lifted the hero onto holds it like HitGroundY.

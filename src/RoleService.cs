@@ -25,11 +25,10 @@ public class RoleService : SingletonNoMono<RoleService>
 
     public void ClearRole()
     {
-        // The role goes back to the pool first, so destroying the root leaves it alive.
-        if (mRunningRole != null)
-        {
-            MonoSingleton<PoolsManager>.Instance.ReturnPrfabToPool("CharaterPool", mRunningRole.transform);
-        }
+        // The role is not reused: a pooled hero would carry its power-up timers, boxes and state
+        // components into the next run. It goes with the root; its magnet loop plays on the
+        // AudioManager, so it is stopped here.
+        AudioManager.Instance.StopAudio("item_magnet");
         if (mPlayer != null)
         {
             Object.Destroy(mPlayer.gameObject);

@@ -205,6 +205,22 @@ public class RunTests : GameTest, IProp
     }
 
     [Fact]
+    public void ARestartedRunCarriesNothingFromTheLastOne()
+    {
+        ZhuzhuXia hero = StartRun();
+        hero.Magnet(10005);
+        Key(KeyCode.D);
+        Show<PausePanel>();
+        Click("PausePanel/InfoList/RestartBtn");
+        Engine.Run(1f);
+        Engine.Lines.Clear();
+        Engine.Run(7f);
+        Assert.False(Saw("[anim] Body trigger DeDashTrigger") || Saw("[audio] stop item_magnet"));
+        Assert.False(AudioManager.Instance.IsAudioPlaying("item_magnet"));
+        Assert.Single(RoleService.Instance.GetRunningRole().GetComponentsInChildren<Attack1FSM>());
+    }
+
+    [Fact]
     public void FixedStepCountsDownLiftsAndHoldsTheHero()
     {
         ZhuzhuXia hero = StartRun();
@@ -296,6 +312,8 @@ public class RunTests : GameTest, IProp
         Assert.Equal(10001, gold.id);
         Assert.Equal(old.position, gold.transform.position);
         Assert.Equal(section, gold.pParentSection);
+        Assert.Same(old, Spawn("10002", 60));
+        Assert.Null(prop.pParentSection);
     }
 
     [Fact]
@@ -350,6 +368,22 @@ public class RunTests : GameTest, IProp
         Assert.Equal(1, Player.TaskCount[52105]);
         Engine.Run(1f);
         Assert.Equal(80, GameData.Instance.Score);
+    }
+
+    [Fact]
+    public void WoodenBoxHoldsTheRunnerUntilHeJumpsOver()
+    {
+        StartRun();
+        Transform box = Spawn("10013", 1.3f, 0.5f);
+        Engine.Run(0.1f);
+        float x = Hero.x;
+        Engine.Run(0.5f);
+        Assert.Equal(x, Hero.x);
+        Assert.Equal(1, GameData.Instance.StuckState);
+        Key(KeyCode.UpArrow);
+        Engine.Run(1.5f);
+        Assert.Equal(0, GameData.Instance.StuckState);
+        Assert.True(Hero.x > box.position.x + 2 && box.gameObject.activeSelf);
     }
 
     [Fact]
