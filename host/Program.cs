@@ -54,8 +54,16 @@ static class Program
                 break;
             case "call":
                 Type type = FindType(w[1]);
-                MethodInfo m = type.GetMethods().First(x => x.Name == w[2] && x.GetParameters().Count(p => !p.IsOptional) <= w.Length - 3 && x.GetParameters().Length >= w.Length - 3);
-                object[] args = m.GetParameters().Select((p, i) => i + 3 < w.Length ? Arg(w[i + 3], p.ParameterType) : p.DefaultValue).ToArray();
+                // A generic method takes its type arguments first, by game type name.
+                MethodInfo m = type.GetMethods().First(x => x.Name == w[2] && Fits(x, w.Length - 3 - x.GetGenericArguments().Length));
+                int g = m.GetGenericArguments().Length, first = 3 + g;
+                if (g > 0) m = m.MakeGenericMethod(w.Skip(3).Take(g).Select(FindType).ToArray());
+                if (PaidOnly(type, m))
+                {
+                    Console.WriteLine("refused: " + w[1] + "." + w[2] + " is the store's answer or its grant, and the host passes no purchase");
+                    break;
+                }
+                object[] args = m.GetParameters().Select((p, i) => i + first < w.Length ? Arg(w[i + first], p.ParameterType) : p.DefaultValue).ToArray();
                 object result = m.Invoke(m.IsStatic ? null : Target(type), args);
                 if (m.ReturnType != typeof(void)) Console.WriteLine(Show(result));
                 break;
@@ -86,6 +94,15 @@ static class Program
         }
         return true;
     }
+
+    static bool Fits(MethodInfo m, int argc) => m.GetParameters().Count(p => !p.IsOptional) <= argc && m.GetParameters().Length >= argc;
+
+    // The host passes no purchase: it refuses the store's callbacks and the grants they lead to
+    // (the paid gift's items, the bought revive).
+    static bool PaidOnly(Type type, MethodInfo m) =>
+        typeof(IPurchase).IsAssignableFrom(type) && typeof(IPurchase).GetMethod(m.Name) != null
+        || type == typeof(FirePackagePanel) && m.Name == nameof(FirePackagePanel.GameFinishPackageSendCoods)
+        || type == typeof(ReBornPackPanel) && m.Name == nameof(ReBornPackPanel.BuyAction);
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 

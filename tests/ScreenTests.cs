@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -175,6 +176,20 @@ public class ScreenTests : GameTest, IProp
         Show<FirePackagePanel>(new PackagePaymentInfo { ShopID = 81 });
         Click("FirePackagePanel/CancelBtn");
         Assert.False(IsShown<FirePackagePanel>());
+    }
+
+    [Fact]
+    public void HostRefusesThePaidPathAndTakesTypeArguments()
+    {
+        MethodInfo run = Assembly.Load("Host").GetType("Program").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
+        void Host(string line) => run.Invoke(null, new object[] { line.Split(' ') });
+        Show<FirePackagePanel>(new PackagePaymentInfo { ShopID = 81 });
+        Host("call FirePackagePanel onPurchaseSuccessed 0");
+        Host("call FirePackagePanel GameFinishPackageSendCoods");
+        Assert.Equal(100, Player.GetProp(10042));
+        Assert.False(DataCenter.Instance.PetDataHandle.CheckPetUnlock(50003));
+        Host("call GameStateManager ChangeGS GSEndless");
+        Assert.IsType<GSEndless>(GameStateManager.Instance.pCurrentGS);
     }
 
     [Fact]
