@@ -18,11 +18,6 @@ public class GuidStep11StartCharacter : GuideStepBase
 
     public override bool IsDone(int finishedStep)
     {
-        if (finishedStep != 11)
-        {
-            return false;
-        }
-        GiveBackClick(true);
-        return true;
+        return DoneByPress(11, finishedStep);
     }
 }

@@ -18,11 +18,6 @@ public class GuidStep18StartPet : GuideStepBase
 
     public override bool IsDone(int finishedStep)
     {
-        if (finishedStep != 18)
-        {
-            return false;
-        }
-        GiveBackClick(true);
-        return true;
+        return DoneByPress(18, finishedStep);
     }
 }

@@ -23,6 +23,20 @@ public abstract class GuideStepBase
     }
 
     /// <summary>
+    /// For a step that the guided press of the kept button finishes: when step is done, the
+    /// button's handler goes back and runs once.
+    /// </summary>
+    protected bool DoneByPress(int step, int finishedStep)
+    {
+        if (finishedStep != step)
+        {
+            return false;
+        }
+        GiveBackClick(true);
+        return true;
+    }
+
+    /// <summary>
     /// Puts the kept handler back, and runs it once when the guided press ended the step.
     /// </summary>
     public void GiveBackClick(bool pressed)
