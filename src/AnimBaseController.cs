@@ -68,8 +68,9 @@ public class AnimBaseController : MonoBehaviour, IFSM
         roleData = ConfigDataT<RoleData>.dataMap[RoleId];
         AtkEffectList = new List<Transform>();
 
-        // Every call adds a new set of state components to the GameObject. The map is rebuilt, but
-        // the old components are not removed.
+        // Every call adds a new set of state components to the GameObject, so the last call's set
+        // goes first.
+        if (AnimationDic != null) foreach (AnimationBase old in AnimationDic.Values) Destroy(old);
         AnimationDic = new Dictionary<string, AnimationBase>();
         AnimationDic.Add("Attack1FSM", gameObject.AddComponent<Attack1FSM>());
         AnimationDic.Add("BehitFSM", gameObject.AddComponent<BehitFSM>());

@@ -21,6 +21,7 @@ public class EffectItem : MonoBehaviour {
 	
         EffectId    = effectId;
 		TargetPos   = pos;
+        mIsAsChild  = isAsChild;
 
         particle    = gameObject.GetComponent<ParticleSystem>();
         // includeInactive is true, so disabled child systems also get the loop flag.
@@ -85,13 +86,15 @@ public class EffectItem : MonoBehaviour {
 
     public void RecoverBigger() {
         if (!IsBigger) return;
-        // Cleared before the call below so the guard in ScaleParticleSystem lets the undo through.
+        // Cleared before the call below so the guard in ScaleParticleSystem lets the undo through,
+        // and again after it, since that call sets it, so a later scale is applied.
         IsBigger = false;
         if (bigger != 1) {
             // Undo by the reciprocal. An effect scaled by 2 is multiplied by 0.5, which restores
             // its original values.
             ScaleParticleSystem(1 / bigger);
             bigger = 1;
+            IsBigger = false;
         }
 
     }

@@ -145,8 +145,9 @@ public class GuidePanel : UIBoxBase
 
     public void SetPointPosition(Transform trans)
     {
-        // Each call makes a new finger copy parented to the target; OnHide and the step ends
-        // remove these via RemoveDynamicElements.
+        // Each call makes a new finger copy parented to the target, in place of the last step's;
+        // OnHide and the step ends remove it via RemoveDynamicElements.
+        RemoveDynamicElements(true);
         UIImage element = this.AddElement<UIImage>(PointFinger.gameObject, "tempPoint");
         element.Show();
         // worldPositionStays false so the zero local position centres the finger on the button.
@@ -225,13 +226,14 @@ public class GuidePanel : UIBoxBase
         UnPopButton(AtkBtn);
         PopUpButton(JumpBtn);
         SetPointPosition(JumpBtn.transform);
-        // Assigned with =, replacing any earlier onDown handler on the jump button; it is not
-        // removed, so every press reports step 4 again.
-        EventTriggerListener.Get(JumpBtn.gameObject).onDown = OnClickJump;
+        // Uses += beside the jump button's own handler; the handler removes itself to report step
+        // 4 once.
+        EventTriggerListener.Get(JumpBtn.gameObject).onDown += OnClickJump;
     }
     void OnClickJump(GameObject go)
     {
         guideManager.FinishGuide(4);
+        EventTriggerListener.Get(JumpBtn.gameObject).onDown -= OnClickJump;
         // Lifts the attack button again after the jump press.
         PopUpButton(AtkBtn);
 

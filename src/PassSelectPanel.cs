@@ -228,8 +228,8 @@ public class PassSelectPanel : UIBoxBase
         }
 
         /// <summary>
-        /// Rewards are added and stored before the popup appears. Only the cooldown reset waits for
-        /// onConfirm, so closing without confirming leaves the gift claimable again.
+        /// Rewards are added and stored, and the cooldown restarts, before the popup appears, so
+        /// closing it without confirming leaves nothing to claim again; onConfirm restarts it too.
         /// </summary>
         private void GainReward()
         {
@@ -238,6 +238,7 @@ public class PassSelectPanel : UIBoxBase
             PlayerData playerData = DataCenter.Instance.PlayerData;
             playerData.AllAdd(getType, getValue);
             DataCenter.Instance.PlayerData = playerData;
+            ResetPigRewardTime();
             var gainInfo = new Dictionary<int, int>();
             gainInfo.Add(getType, getValue);
             var openPacketData =

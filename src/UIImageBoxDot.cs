@@ -106,4 +106,11 @@ public class UIImageBoxDot : UIImage
         TipImg.gameObject.SetActive(false);
         ButtonFlag = false;
     }
+    // Switching the slot off stops TipInfoHide, so its end is done here, or later clicks would
+    // never show the tip again.
+    void OnDisable()
+    {
+        TipImg.gameObject.SetActive(false);
+        ButtonFlag = false;
+    }
 }

@@ -74,6 +74,7 @@ public class UITaskDot : UIElement
         }
         else
         {
+            ProcessTxt.gameObject.SetActive(true);
             ProcessTxt.GetComponent<Text>().text = ProcessCur.ToString() + "/" + ProcessMax.ToString();
             ProcessSlider.GetComponent<Slider>().value = (float)ProcessCur / (float)ProcessMax;
         }

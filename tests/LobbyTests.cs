@@ -182,6 +182,12 @@ public class LobbyTests : GameTest
         Assert.True(panel.transform.Find("Tab/TabHead3_AchieveTacks/Dot").gameObject.activeSelf);
         UITaskDot row = panel.GetComponentsInChildren<UITaskDot>().First(r => r.index == 52301);
         Assert.Equal("10/10", row.transform.Find("ProcessTxt").GetComponent<Text>().text);
+        var task = new TaskDotStruct { Path = "Image/TaskPanel/", GetProp = "10041", GetPropCount = "100", ButtonState = BtnState.BtnCanGet, Index = 52301 };
+        row.Refresh(task);
+        Assert.False(row.transform.Find("ProcessTxt").gameObject.activeSelf);
+        task.ProcessCur = task.ProcessMax = 10;
+        row.Refresh(task);
+        Assert.True(row.transform.Find("ProcessTxt").gameObject.activeSelf);
 
         Engine.Click(row.transform.Find("GetBtn").gameObject);
         Assert.Equal(2, Player.TaskState[52301]);

@@ -104,8 +104,8 @@ public class RuleTests : GameTest
         Engine.Click(content.Find("GiftPoint2/Cont/Idle").gameObject);
         Panel<GetPropPanel>().Hide();
         Assert.Equal(130, Player.GetProp(10042));
-        Assert.Equal(claimed, Player.PigAwardsTime[1]);
-        Assert.True(content.Find("GiftPoint2/Cont").gameObject.activeSelf);
+        Assert.NotEqual(claimed, Player.PigAwardsTime[1]);
+        Assert.False(content.Find("GiftPoint2/Cont").gameObject.activeSelf);
     }
 
     [Fact]

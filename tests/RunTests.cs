@@ -91,6 +91,8 @@ public class RunTests : GameTest, IProp
         Assert.Equal(2f, effect.localScale.x, 3);
         MonoSingleton<EffectManager>.Instance.RecoverBigger(effect);
         Assert.Equal(1f, effect.localScale.x, 3);
+        MonoSingleton<EffectManager>.Instance.SetBiggerEffect(effect, 2);
+        Assert.Equal(2f, effect.localScale.x, 3);
     }
 
     [Fact]

@@ -262,6 +262,14 @@ public class ScreenTests : GameTest, IProp
         Engine.Click(first);
         Assert.Contains(3, Player.FinishedGuides);
 
+        int jumps = 0;
+        EventTriggerListener.Get(second).onDown = go => jumps++;
+        guide.StartStep4(second);
+        Engine.Click(second);
+        Assert.Contains(4, Player.FinishedGuides);
+        Engine.Click(second);
+        Assert.Equal(2, jumps);
+
         guide.StartStep8(second);
         Engine.Click(second);
         Assert.Contains(8, Player.FinishedGuides);
