@@ -229,7 +229,7 @@ public class PassSelectPanel : UIBoxBase
 
         /// <summary>
         /// Rewards are added and stored, and the cooldown restarts, before the popup appears, so
-        /// closing it without confirming leaves nothing to claim again; onConfirm restarts it too.
+        /// closing it without confirming leaves nothing to claim again.
         /// </summary>
         private void GainReward()
         {
@@ -249,7 +249,6 @@ public class PassSelectPanel : UIBoxBase
 
         private void OnGainSucess()
         {
-            ResetPigRewardTime();
             GiftManager.Instance.GetBeautifulGift();
         }
 
