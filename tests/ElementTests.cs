@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 33 to 35: pet food rows, reward rows and sign-in day slots.
+/// Pet food rows, reward rows and sign-in day slots.
 /// </summary>
 public class ElementTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5: start, lobby, tasks, level select, settings.
+/// Start, lobby, tasks, level select, settings.
 /// </summary>
 public class LobbyTests : GameTest
 {

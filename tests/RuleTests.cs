@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: timers, the daily draw, props, tasks, gifts, skills and pools.
+/// The game's rules: timers, the daily draw, props, tasks, gifts, skills and pools.
 /// </summary>
 public class RuleTests : GameTest
 {

@@ -4,7 +4,7 @@ using Xunit;
 using static EnumDataDef.AnimState;
 
 /// <summary>
-/// Jobs 17 to 32: the hero, its power-ups, items, effects and the pet during a run.
+/// The hero, its power-ups, items, effects and the pet during a run.
 /// </summary>
 public class RunTests : GameTest, IProp
 {

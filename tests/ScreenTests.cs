@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 16: pause, payment, revive and defeat screens, gifts, the guide, scene loading, keys.
+/// Pause, payment, revive and defeat screens, gifts, the guide, scene loading, keys.
 /// </summary>
 public class ScreenTests : GameTest, IProp
 {
