@@ -528,7 +528,7 @@ public class AnimBaseController : MonoBehaviour, IFSM
                     AudioManager.Instance.PlayAudio(roleData.audio["jump"], transform, false, false, EnumDataDef.AudioType.Sound);
                 }
 
-                EffectManager.Instance.PlayEffect(transform, "40003", false, true);
+                EffectManager.Instance.PlayEffect(transform, EffectNameDef.DoubleJump, false, true);
 
                 GameData.Instance.MultJumprNum += 1;
 

@@ -25,7 +25,7 @@ public class BellProp : PropsBase
         {
             GameCommand.AddValueByPropID(id, FlyID);
 
-            MonoSingleton<EffectManager>.Instance.PlayEffect(transform.position, "40007", false, false);
+            MonoSingleton<EffectManager>.Instance.PlayEffect(transform.position, EffectNameDef.Bell, false, false);
 
             GameData.Instance.GetItemTime = Time.time;
             AudioManager.Instance.PlayAudio("item_bell", Camera.main.transform, false, false, EnumDataDef.AudioType.Sound);

@@ -22,7 +22,7 @@ public class FireBoxCheck : MonoBehaviour
     {
         if (col.CompareTag("Item") && col.transform.GetComponent<PropsBase>() != null)
         {
-            MonoSingleton<EffectManager>.Instance.PlayEffect(col.transform.position, "40019", false, false);
+            MonoSingleton<EffectManager>.Instance.PlayEffect(col.transform.position, EffectNameDef.Fire, false, false);
             itemPool.Despawn(col.transform);
         }
 

@@ -15,7 +15,7 @@ public class GetItemChecker : MonoBehaviour
 				item.GetItem();
                 if (item.id==10019)//重生源
                 {
-                    MonoSingleton<EffectManager>.Instance.PlayEffect(this.transform, "40015");
+                    MonoSingleton<EffectManager>.Instance.PlayEffect(this.transform, EffectNameDef.ReviveSource);
                 }
 			
             }

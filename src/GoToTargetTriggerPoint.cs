@@ -27,7 +27,7 @@ public class GoToTargetTriggerPoint : RoadTriggerPointBase
                 springAnim.Play();
                 //Spring effect
 
-                MonoSingleton<EffectManager>.Instance.PlayEffect(springAnim.transform, "40070");
+                MonoSingleton<EffectManager>.Instance.PlayEffect(springAnim.transform, EffectNameDef.Spring);
             }
 
             // Child order is path order; with no children an empty array is passed to GoPath.

@@ -133,7 +133,7 @@ public class ReBornPackPanel : UIBoxBase, IPurchase
                 // mid-purchase.
                 BuySDK = true;
                 //SDK参数
-                PurchaseManager.Instance.OrderItem(1);
+                PurchaseManager.Instance.OrderItem((int)EIAPAction.ReBornPackage);
             }
             
         }
@@ -230,11 +230,11 @@ public class ReBornPackPanel : UIBoxBase, IPurchase
 
     #region 更新
     /// <summary>
-    /// Only order type 1, the one placed by this panel, triggers a revive.
+    /// Only the ReBornPackage order, the one placed by this panel, triggers a revive.
     /// </summary>
     public void onPurchaseSuccessed(int type)
     {
-        if (type == 1)
+        if (type == (int)EIAPAction.ReBornPackage)
         {
             Logger.Log("Successed SendGoods");
             

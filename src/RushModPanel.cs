@@ -96,7 +96,7 @@ public class RushModPanel : UIBoxBase, IProp
 		RandomLogic mRandomLogic= new RandomLogic();
 		if (!mRandomLogic.RandomArrayEffect(DataCenter.Instance.PlayerData.DailyNum))
 		{
-			DataCenter.Instance.PlayerData.DailyNum = mRandomLogic.RandomArray(52101, 52122, 8);
+			DataCenter.Instance.PlayerData.DailyNum = mRandomLogic.RandomArray(RandomLogic.DailyMin, RandomLogic.DailyMax, RandomLogic.DailyCount);
 		}
 
         ShowPanel<CommonPanel>();

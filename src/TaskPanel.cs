@@ -43,7 +43,7 @@ public class TaskPanel : UIBoxBase, IProp
         // DailyNum is re-drawn only when RandomArrayEffect rejects the stored set, so the same
         // daily tasks survive reopening the panel until that check fails.
         if (!randomlogic.RandomArrayEffect(DataCenter.Instance.PlayerData.DailyNum))
-            DataCenter.Instance.PlayerData.DailyNum = randomlogic.RandomArray(52101, 52122, 8);
+            DataCenter.Instance.PlayerData.DailyNum = randomlogic.RandomArray(RandomLogic.DailyMin, RandomLogic.DailyMax, RandomLogic.DailyCount);
         TaskLogic tasklogic = new TaskLogic();
         // This runs before DailyTaskTabCall so the first tab is built from whatever state
         // TaskPanelSave leaves.

@@ -62,7 +62,7 @@ public class UIImageTextDot : UIImage
     IEnumerator StartMethod(float clipLength)
     {
         yield return new WaitForSeconds(clipLength);
-        effSomething1 = MiscUIAnimationManager.Instance.PlayEffect(EffectTf, "Prefabs/Effects/40088", new Vector3(1f, 1f, 1f), uiBoxBase, true);
+        effSomething1 = MiscUIAnimationManager.Instance.PlayEffect(EffectTf, "Prefabs/Effects/40088", Vector3.one, uiBoxBase, true);
         EffectTfID = effSomething1.EffectID;
     }
 

@@ -77,7 +77,7 @@ public class WoodenBoxObs : ObstacleBase
 
         SpawnManager.Instance.DespawnItem(transform);
 
-        MonoSingleton<EffectManager>.Instance.PlayEffect(transform.position, "40014", false, false);
+        MonoSingleton<EffectManager>.Instance.PlayEffect(transform.position, EffectNameDef.BoxBreak, false, false);
 
         // Each entry maps a spawn name to a count. An entry with value 3 drops three copies of
         // that item.

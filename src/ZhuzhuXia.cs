@@ -100,7 +100,7 @@ public class ZhuzhuXia : Role
 		{
 			MagnetTrans.gameObject.SetActive(true);
 			AudioManager.Instance.PlayAudio("item_magnet", this.transform, true, false, EnumDataDef.AudioType.Sound);
-			MangnetParticle = MonoSingleton<EffectManager>.Instance.PlayEffect(transform, "40013", true);
+			MangnetParticle = MonoSingleton<EffectManager>.Instance.PlayEffect(transform, EffectNameDef.Magnet, true);
 		}
 		// basisTime is in milliseconds, so 8000 gives 8 s.
 		magnetTime = ConfigDataT<PropData>.dataMap[itemId].basisTime * 0.001f;
@@ -148,7 +148,7 @@ public class ZhuzhuXia : Role
 			FlyMagnetTrans.gameObject.SetActive(true);
 			AnimController.Dash();
 
-			DashEffect = MonoSingleton<EffectManager>.Instance.PlayEffect(transform, "40006", true);
+			DashEffect = MonoSingleton<EffectManager>.Instance.PlayEffect(transform, EffectNameDef.Dash, true);
 		}
 		// basisTime is in milliseconds, so 5000 gives 5 s.
 		dashTime = ConfigDataT<PropData>.dataMap[itemId].basisTime * 0.001f;
@@ -184,7 +184,7 @@ public class ZhuzhuXia : Role
 			FlyMagnetTrans.gameObject.SetActive(true);
 			AnimController.Dash();
 
-			DashEffect = MonoSingleton<EffectManager>.Instance.PlayEffect(transform, "40006", true);
+			DashEffect = MonoSingleton<EffectManager>.Instance.PlayEffect(transform, EffectNameDef.Dash, true);
 		}
 		// time is in milliseconds, like basisTime.
 		dashTime = time * 0.001f;
