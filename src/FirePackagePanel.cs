@@ -222,8 +222,7 @@ public class FirePackagePanel : UIBoxBase, IPurchase
 
                     GameFinishPackageSendCoods();
 
-                    PropTotalInfo propInfo3 = new PropTotalInfo(3123, Vector3.zero, 0, EnumDataDef.GameOtherInfo.PropInfo, 0);
-                    PropManager.Instance.PropDetailItem(propInfo3);
+                    PropManager.Instance.PropDetailItem(new PropTotalInfo(3123, Vector3.zero, 0, EnumDataDef.GameOtherInfo.PropInfo, 0));
                     break;
                 }
         }

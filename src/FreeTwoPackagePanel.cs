@@ -159,8 +159,7 @@ public class FreeTwoPackagePanel : UIBoxBase
 
                 FreePackageSendCoods();
 
-                PropTotalInfo propInfo3 = new PropTotalInfo(3123, Vector3.zero, 0, EnumDataDef.GameOtherInfo.PropInfo, 0);
-                PropManager.Instance.PropDetailItem(propInfo3);
+                PropManager.Instance.PropDetailItem(new PropTotalInfo(3123, Vector3.zero, 0, EnumDataDef.GameOtherInfo.PropInfo, 0));
             }
         }
         

@@ -134,7 +134,6 @@ public class GuidePanel : UIBoxBase
     void UnPopButtonNoDestroy(GameObject btn)
     {
         var canvas = btn.GetComponent<Canvas>();
-        var raycaster = btn.GetComponent<UnityEngine.UI.GraphicRaycaster>();
         if (canvas != null)
         {
             canvas.overrideSorting = false;

@@ -54,8 +54,8 @@ public class PassSelectPanel : UIBoxBase
         passInfo = DataCenter.Instance.PassData.PassInfo;
         maxPass = DataCenter.Instance.PassData.MaxPassCount;
         passItems = new List<UIPassItem>();
-        PassScrollView = transform.Find("PassScrollView").GetComponent(typeof(BetterScroll)) as BetterScroll;
-        Content = PassScrollView.transform.Find("Content").GetComponent(typeof(RectTransform)) as RectTransform;
+        PassScrollView = transform.Find("PassScrollView").GetComponent<BetterScroll>();
+        Content = PassScrollView.transform.Find("Content").GetComponent<RectTransform>();
 
         GiftPoint1 = GetElement<GiftPoint>("PassScrollView/Content/GiftPoint1");
         GiftPoint2 = GetElement<GiftPoint>("PassScrollView/Content/GiftPoint2");
@@ -65,8 +65,8 @@ public class PassSelectPanel : UIBoxBase
         GiftPoint3.SetAward(3);
         GetElement<UIButton>("BackBtn").OnBindEventClick(OnBackClick);
         CurLvPoint = Content.transform.Find("CurLvPoint").GetComponent<UITweenPosition>();
-        LevelItem = Content.transform.transform.Find("LevelItem00").gameObject;
-        LevelBossItem = Content.transform.transform.Find("LevelBossItem00").gameObject;
+        LevelItem = Content.transform.Find("LevelItem00").gameObject;
+        LevelBossItem = Content.transform.Find("LevelBossItem00").gameObject;
     }
 
     protected override void OnShow()

@@ -90,7 +90,6 @@ public class PausePanel : UIBoxBase
         // restart does not happen.
         DataCenter.Instance.PlayerData.GameBattleSpaceStateChange(0);
 
-        PlayerData playerData = DataCenter.Instance.PlayerData;
         if (EnergyManager.Instance.EneryEnough())
         {
             Hide();

@@ -37,7 +37,7 @@ public class UIImageTextDot : UIImage
         conImg.gameObject.SetActive(true);
         TmgTextOb.gameObject.SetActive(showTxt);
         tfText.text = "x" + count;
-        ImgText.text = ConfigDataT<PropData>.dataMap[ImgName].tips.ToString();
+        ImgText.text = ConfigDataT<PropData>.dataMap[ImgName].tips;
 
         uiBoxBase = xBoxBase;
         // The coroutine runs on GameInterface, so it is not stopped when this object is disabled.

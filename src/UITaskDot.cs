@@ -163,7 +163,7 @@ public class UITaskDot : UIElement
         // The guard makes the tween setup and listeners run once per row.
         if (Animateinited)
             return;
-        tweenScale = GetBtn.GetComponent(typeof(UITweenScale)) as UITweenScale;
+        tweenScale = GetBtn.GetComponent<UITweenScale>();
         tweenScale.from = fromSize;
         tweenScale.to = toSize;
         tweenScale.duration = 0.1F;

@@ -10,7 +10,7 @@ public class UIText : UIElement
         base.OnCreate();
 
         // Null when no Text component sits on this object, making SetText throw.
-        board = this.GetComponent(typeof(Text)) as Text;
+        board = this.GetComponent<Text>();
     }
 
     public void SetText(string words)
