@@ -14,10 +14,10 @@ namespace UGUI
         public void ChacheChildren()
         {
             mChildren.Clear();
-            Transform items = content != null ? content : transform.Find("Content");
-            for (int i = 0; i < items.childCount; i++)
+            Transform container = content != null ? content : transform.Find("Content");
+            for (int i = 0; i < container.childCount; i++)
             {
-                mChildren.Add(items.GetChild(i));
+                mChildren.Add(container.GetChild(i));
             }
         }
     }

@@ -95,16 +95,16 @@ public class EffectManager : MonoSingleton<EffectManager> {
     /// <summary>
     /// 粒子效果放大缩小
     /// </summary>
-    public void SetBiggerEffect(Transform partilceTrans, float bigger) {
+    public void SetBiggerEffect(Transform particleTrans, float bigger) {
         // Applies once. Repeated calls are ignored until RecoverBigger runs.
-        partilceTrans.GetComponent<EffectItem>().ScaleParticleSystem(bigger);
+        particleTrans.GetComponent<EffectItem>().ScaleParticleSystem(bigger);
     }
 
     /// <summary>
     /// 恢复放大的状态
     /// </summary>
-    public void RecoverBigger(Transform partilceTrans) {
-        partilceTrans.GetComponent<EffectItem>().RecoverBigger();
+    public void RecoverBigger(Transform particleTrans) {
+        particleTrans.GetComponent<EffectItem>().RecoverBigger();
     }
 
     public void ClearAllEffect() {

@@ -50,12 +50,12 @@ public class FirePackagePanel : UIBoxBase, IPurchase
         PurchaseManager.Instance.RegisterNotify(this);
         // Play pauses 0.1 s after showing, not at once, and only when the GameScreen level is
         // loaded. OnHide resumes it under the same check.
-        GameInterface.Instance.StartCoroutine(StartMethod(0.1F));
+        GameInterface.Instance.StartCoroutine(PauseGameAfter(0.1F));
     }
 
-    System.Collections.IEnumerator StartMethod(float clipLength)
+    System.Collections.IEnumerator PauseGameAfter(float delay)
     {
-        yield return new UnityEngine.WaitForSeconds(clipLength);
+        yield return new UnityEngine.WaitForSeconds(delay);
 
         if (Application.loadedLevelName == "GameScreen")
         {
@@ -189,7 +189,7 @@ public class FirePackagePanel : UIBoxBase, IPurchase
         Dictionary<int, int> packDict = ConfigDataT<Shopdata>.dataMap[ConfigDataT<Shopdata>.dataMap[GConOB.ppInfo.ShopID].searchID].getItem;
         GConOB.propDictionary = packDict;
 
-        PetDataHandle petDateHandle = DataCenter.Instance.PetDataHandle;
+        PetDataHandle petDataHandle = DataCenter.Instance.PetDataHandle;
         PlayerData data = DataCenter.Instance.PlayerData;
         foreach (KeyValuePair<int, int> obj in packDict)
         {
@@ -198,7 +198,7 @@ public class FirePackagePanel : UIBoxBase, IPurchase
         // Both values read before the loop are assigned back through the DataCenter setters after
         // every item has been added.
         DataCenter.Instance.PlayerData = data;
-        DataCenter.Instance.PetDataHandle = petDateHandle;
+        DataCenter.Instance.PetDataHandle = petDataHandle;
     }
 
     #endregion

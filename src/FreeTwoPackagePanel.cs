@@ -107,14 +107,14 @@ public class FreeTwoPackagePanel : UIBoxBase
     {
         Dictionary<int, int> packDict = ConfigDataT<Shopdata>.dataMap[GConOB.ppInfo.ShopID].getItem;
 
-        PetDataHandle petDateHandle = DataCenter.Instance.PetDataHandle;
+        PetDataHandle petDataHandle = DataCenter.Instance.PetDataHandle;
         PlayerData data = DataCenter.Instance.PlayerData;
         foreach (KeyValuePair<int, int> obj in packDict)
         {
             data.AllAdd(obj.Key, obj.Value);
         }
         DataCenter.Instance.PlayerData = data;
-        DataCenter.Instance.PetDataHandle = petDateHandle;
+        DataCenter.Instance.PetDataHandle = petDataHandle;
     }
 
     #endregion
@@ -185,14 +185,14 @@ public class FreeTwoPackagePanel : UIBoxBase
         }
 
         Dictionary<int, int> packDict = ConfigDataT<Shopdata>.dataMap[GConOB.ppInfo.ShopID].getItem;
-        PetDataHandle petDateHandle = DataCenter.Instance.PetDataHandle;
+        PetDataHandle petDataHandle = DataCenter.Instance.PetDataHandle;
         PlayerData data = DataCenter.Instance.PlayerData;
         foreach (KeyValuePair<int, int> obj in packDict)
         {
             data.AllAdd(obj.Key, obj.Value);
         }
         DataCenter.Instance.PlayerData = data;
-        DataCenter.Instance.PetDataHandle = petDateHandle;
+        DataCenter.Instance.PetDataHandle = petDataHandle;
     }
 
     #endregion

@@ -183,9 +183,9 @@ public class GuidePanel : UIBoxBase
         TeacherImg.Show();
         Img01.Show();
         // Started by name so EndStep2 can stop it by the same name.
-        StartCoroutine("WaitForSeconds");
+        StartCoroutine("WaitEndStep2");
     }
-    IEnumerator WaitForSeconds()
+    IEnumerator WaitEndStep2()
     {
         // Step 2 finishes on its own after 3 seconds, with no input.
         yield return new WaitForSeconds(3);
@@ -194,7 +194,7 @@ public class GuidePanel : UIBoxBase
     void EndStep2()
     {
         guideManager.FinishGuide(2);
-        StopCoroutine("WaitForSeconds");
+        StopCoroutine("WaitEndStep2");
     }
 
     public void StartStep3(GameObject btn)

@@ -86,7 +86,7 @@ public class PassSelectPanel : UIBoxBase
 
     private void SetScrollValue()
     {
-        int i = DataCenter.Instance.PassData.curUnlockPass;
+        int curUnlockPass = DataCenter.Instance.PassData.curUnlockPass;
 
         // This only guards against a null list. An empty list, or one shorter than curUnlockPass,
         // still throws on the index below.
@@ -95,7 +95,7 @@ public class PassSelectPanel : UIBoxBase
         // Converts the current level's x offset into a 0..1 scroll position, e.g. x 460 on a
         // 2300-wide content gives 0.2. Level numbers are 1-based, so curUnlockPass must be at
         // least 1 and no more than the count of entries in itemPositions.
-        float percentx = itemPositions[i-1].x/Content.rect.width;
+        float percentx = itemPositions[curUnlockPass-1].x/Content.rect.width;
         PassScrollView.horizontalNormalizedPosition = percentx;
     }
 
@@ -288,9 +288,9 @@ public class PassSelectPanel : UIBoxBase
             int unlockPass = DataCenter.Instance.PassData.curUnlockPass;
             // The gift is available only once the unlocked level is strictly past unlockLevel. For
             // example, unlockLevel 10 first qualifies at level 11.
-            bool bNotUnLock = unlockPass > ConfigDataT<DiamondAwardData>.dataMap[id].unlockLevel;
+            bool isUnlocked = unlockPass > ConfigDataT<DiamondAwardData>.dataMap[id].unlockLevel;
 
-            if (bNotUnLock)
+            if (isUnlocked)
             {
                 // gapTime is in hours. For example, 4 hours gives 14400 seconds. The claim window
                 // opens only after strictly more time than that has passed.

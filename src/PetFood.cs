@@ -68,14 +68,14 @@ public class PetFood : UIElement
     {
         StringBuilder strNameBuilder = new StringBuilder();
         // Throws if foodID has no stock entry in PetFoodDic.
-        var num = DataCenter.Instance.PetDataHandle.PetFoodDic[foodID];
+        var stock = DataCenter.Instance.PetDataHandle.PetFoodDic[foodID];
         // The currency icon appears only when out of stock and the item is not the 10045 kind.
-        CostType.gameObject.SetActive(num < 1 && costID != 10045);
+        CostType.gameObject.SetActive(stock < 1 && costID != 10045);
         // Stock is shown whenever some is owned, and always for 10045 items, even at zero.
         // Otherwise the purchase price is shown next to the currency icon.
-        if (num > 0 || ConfigDataT<PetFoodData>.dataMap[foodID].costID == 10045)
+        if (stock > 0 || ConfigDataT<PetFoodData>.dataMap[foodID].costID == 10045)
         {
-            strNameBuilder.AppendFormat("库存：  {0}", num);
+            strNameBuilder.AppendFormat("库存：  {0}", stock);
             CostValue.SetText(strNameBuilder.ToString());
         }
         else

@@ -24,7 +24,7 @@ public class PurchaseManager : SingletonNoMono<PurchaseManager>
     {
         // Listeners are walked over a copy, because a result may close a panel that unregisters.
         Billing.AppStore.Order(action,
-            paid => { foreach (IPurchase l in new List<IPurchase>(mListeners)) l.onPurchaseSuccessed(paid); },
-            failed => { foreach (IPurchase l in new List<IPurchase>(mListeners)) l.onPurchaseFailed(); });
+            item => { foreach (IPurchase l in new List<IPurchase>(mListeners)) l.onPurchaseSuccessed(item); },
+            item => { foreach (IPurchase l in new List<IPurchase>(mListeners)) l.onPurchaseFailed(); });
     }
 }

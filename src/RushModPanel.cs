@@ -40,7 +40,7 @@ public class RushModPanel : UIBoxBase, IProp
 
     private int costTypeID;
 
-    private bool it_Action;
+    private bool isAutoChanging;
     private int GameRoleCurNum = 1;
 
 
@@ -185,13 +185,13 @@ public class RushModPanel : UIBoxBase, IProp
 
     /// <summary>
     /// Auto-advances to the right every ChangeRoleTime seconds, stopping once GameRoleCurNum
-    /// reaches the last index or when a manual click clears it_Action.
+    /// reaches the last index or when a manual click clears isAutoChanging.
     /// </summary>
     IEnumerator ChangeRole()
     {
-        it_Action = true;
+        isAutoChanging = true;
         yield return new WaitForSeconds(ChangeRoleTime);
-        while (it_Action)
+        while (isAutoChanging)
         {
 
             OnSelectRoleClick_Right();
@@ -199,7 +199,7 @@ public class RushModPanel : UIBoxBase, IProp
             // leaving the last-but-one role.
             if (GameRoleCurNum == (DataCenter.Instance.RoleDataHandle.RoleStateDic.Count - 1))
             {
-                it_Action = false;
+                isAutoChanging = false;
             }
             yield return new WaitForSeconds(ChangeRoleTime);
         }
@@ -209,18 +209,18 @@ public class RushModPanel : UIBoxBase, IProp
 
     public void UIImageDotListRefresh()
     {
-        int N = 0;
+        int dotIndex = 0;
         foreach (KeyValuePair<int, int> kv in DataCenter.Instance.RoleDataHandle.RoleStateDic)
         {
             if(kv.Key == OnshowRoleID)
             {
-                roleList[N].ShowAndHide(true);
+                roleList[dotIndex].ShowAndHide(true);
             }
             else
             {
-                roleList[N].ShowAndHide(false);
+                roleList[dotIndex].ShowAndHide(false);
             }
-            N++;
+            dotIndex++;
         }
 
 
@@ -263,7 +263,7 @@ public class RushModPanel : UIBoxBase, IProp
         GameCommand.StopBuyInforVoice();
 
         // Any manual click stops the auto-advance loop.
-        it_Action = false;
+        isAutoChanging = false;
         for (int n = 0, k = RoleIdList.Count; n < k; n++)
         {
             if (OnshowRoleID == RoleIdList[n])

@@ -11,9 +11,9 @@ public class SystemCaller : SingletonNoMono<SystemCaller>
         Platform.PlatformSdk.Event("faillevel", passId, "1");
     }
 
-    public void OnEvent(string a, string b, string c)
+    public void OnEvent(string eventName, string label, string value)
     {
-        Platform.PlatformSdk.Event(a, b, c);
+        Platform.PlatformSdk.Event(eventName, label, value);
     }
 
     public void GameActStart_Function()

@@ -140,9 +140,9 @@ public class TaskPanel : UIBoxBase, IProp
 
             // Only the first reward entry is shown. If reward is empty, the default pair stays and
             // the row shows "0" and "0".
-            foreach (var vardata in ConfigDataT<DayMissionData>.dataMap[data.Key].reward)
+            foreach (var entry in ConfigDataT<DayMissionData>.dataMap[data.Key].reward)
             {
-                reward = vardata;
+                reward = entry;
                 break;
             }
             TaskDotStruct structs = new TaskDotStruct();
@@ -177,9 +177,9 @@ public class TaskPanel : UIBoxBase, IProp
             Tab2GrowContext.Add(AddElement<UITaskDot>(TabOneChildList[1].gameObject, "Child2Info" + i));
             Tab2GrowContext[i].gameObject.SetActive(true);
             KeyValuePair<int, int> reward = new KeyValuePair<int, int>();
-            foreach (var vardata in ConfigDataT<GrowMissionData>.dataMap[data.Key].reward)
+            foreach (var entry in ConfigDataT<GrowMissionData>.dataMap[data.Key].reward)
             {
-                reward = vardata;
+                reward = entry;
                 break;
             }
             TaskDotStruct structs = new TaskDotStruct();
@@ -206,22 +206,22 @@ public class TaskPanel : UIBoxBase, IProp
         int i = 0;
         // An achievement is shown when it is unclaimed and either has no prerequisite (forntId 0)
         // or its forntId task is already claimed. This way a chain reveals one step at a time.
-        foreach (var key in ConfigDataT<RecordMissionData>.dataMap)
+        foreach (var entry in ConfigDataT<RecordMissionData>.dataMap)
         {
-            if (DataCenter.Instance.PlayerData.TaskState[key.Key] == 2)//领取过了
+            if (DataCenter.Instance.PlayerData.TaskState[entry.Key] == 2)//领取过了
                 continue;
-            if (ConfigDataT<RecordMissionData>.dataMap[key.Key].forntId == 0)
+            if (ConfigDataT<RecordMissionData>.dataMap[entry.Key].forntId == 0)
             {
-                if (DataCenter.Instance.PlayerData.TaskState[key.Key] != 2)
+                if (DataCenter.Instance.PlayerData.TaskState[entry.Key] != 2)
                 {
-                    AchieveContext_Funtion(i, key.Key);
+                    AchieveContext_Funtion(i, entry.Key);
                     i++;
                 }
             }
-            else if (DataCenter.Instance.PlayerData.TaskState[ConfigDataT<RecordMissionData>.dataMap[key.Key].forntId] == 2
-                && DataCenter.Instance.PlayerData.TaskState[key.Key] != 2)
+            else if (DataCenter.Instance.PlayerData.TaskState[ConfigDataT<RecordMissionData>.dataMap[entry.Key].forntId] == 2
+                && DataCenter.Instance.PlayerData.TaskState[entry.Key] != 2)
             {
-                AchieveContext_Funtion(i, key.Key);
+                AchieveContext_Funtion(i, entry.Key);
                 i++;
             }
         }
@@ -237,30 +237,30 @@ public class TaskPanel : UIBoxBase, IProp
     }
 
     /// <summary>
-    /// Context_i must equal the current Count of Tab3AchieveContext, because the row is added and
+    /// rowIndex must equal the current Count of Tab3AchieveContext, because the row is added and
     /// then read back at that index.
     /// </summary>
-    public void AchieveContext_Funtion(int Context_i, int dayMissionKey)
+    public void AchieveContext_Funtion(int rowIndex, int missionKey)
     {
-        Tab3AchieveContext.Add(AddElement<UITaskDot>(TabOneChildList[2].gameObject, "Child3Info" + Context_i));
-        Tab3AchieveContext[Context_i].gameObject.SetActive(true);
+        Tab3AchieveContext.Add(AddElement<UITaskDot>(TabOneChildList[2].gameObject, "Child3Info" + rowIndex));
+        Tab3AchieveContext[rowIndex].gameObject.SetActive(true);
         KeyValuePair<int, int> reward = new KeyValuePair<int, int>();
-        foreach (var vardata in ConfigDataT<RecordMissionData>.dataMap[dayMissionKey].reward)
+        foreach (var entry in ConfigDataT<RecordMissionData>.dataMap[missionKey].reward)
         {
-            reward = vardata;
+            reward = entry;
             break;
         }
         TaskDotStruct structs = new TaskDotStruct();
         structs.Path = "Image/TaskPanel/";
-        structs.TaskIcon = ConfigDataT<RecordMissionData>.dataMap[dayMissionKey].missionIcon;
-        structs.TaskTip = ConfigDataT<RecordMissionData>.dataMap[dayMissionKey].missionContent;
+        structs.TaskIcon = ConfigDataT<RecordMissionData>.dataMap[missionKey].missionIcon;
+        structs.TaskTip = ConfigDataT<RecordMissionData>.dataMap[missionKey].missionContent;
         structs.GetProp = reward.Key.ToString();
         structs.GetPropCount = reward.Value.ToString();
-        structs.ProcessCur = DataCenter.Instance.PlayerData.TaskCount[dayMissionKey];
-        structs.ProcessMax = ConfigDataT<RecordMissionData>.dataMap[dayMissionKey].parameter;
-        structs.ButtonState = (BtnState)DataCenter.Instance.PlayerData.TaskState[dayMissionKey];
-        structs.Index = dayMissionKey;
-        Tab3AchieveContext[Context_i].Refresh(structs);
+        structs.ProcessCur = DataCenter.Instance.PlayerData.TaskCount[missionKey];
+        structs.ProcessMax = ConfigDataT<RecordMissionData>.dataMap[missionKey].parameter;
+        structs.ButtonState = (BtnState)DataCenter.Instance.PlayerData.TaskState[missionKey];
+        structs.Index = missionKey;
+        Tab3AchieveContext[rowIndex].Refresh(structs);
     }
     /// <summary>
     /// This keeps exactly one of the low three bits set, which marks the active tab.
@@ -286,7 +286,7 @@ public class TaskPanel : UIBoxBase, IProp
     /// This shows only the active tab's content and swaps each header to its Click or UnClick
     /// sprite. Tab order 0/1/2 must match the order the lists were filled in OnCreate.
     /// </summary>
-    void TabCC()
+    void TabRefresh()
     {
         TabHandleImgContext[0].gameObject.SetActive(TabOnlyCheck(0));
         TabHandleImgContext[1].gameObject.SetActive(TabOnlyCheck(1));
@@ -318,21 +318,21 @@ public class TaskPanel : UIBoxBase, IProp
     {
         DailyContext_Init();
         TabOnlyUse(0);
-        TabCC();
+        TabRefresh();
         TabHandleTip();
     }
     public void GrowTacksTabCall()
     {
         GrowContext_Init();
         TabOnlyUse(1);
-        TabCC();
+        TabRefresh();
         TabHandleTip();
     }
     public void AchieveTacksTabCall()
     {
         AchieveContext_Init();
         TabOnlyUse(2);
-        TabCC();
+        TabRefresh();
         TabHandleTip();
     }
     private void TabControl_Part(UnityEngine.GameObject go)

@@ -142,11 +142,11 @@ public class UIElement : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// The value padded with zeros to digits places; flag adds thousands separators.
+    /// The value padded with zeros to digits places, with thousands separators when separators is set.
     /// </summary>
-    public string LocalNum(int value, int digits, bool flag)
+    public string LocalNum(int value, int digits, bool separators)
     {
-        string text = flag ? value.ToString("N0") : value.ToString();
+        string text = separators ? value.ToString("N0") : value.ToString();
         return text.PadLeft(digits, '0');
     }
 }

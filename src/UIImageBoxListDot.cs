@@ -70,24 +70,24 @@ public class UIImageBoxListDot : UIImageBoxDot
     public override void InitInfo(int count, string pathImg, bool flag,int _index)
     {
         Dictionary<int, int> reward = ConfigDataT<SDaysData>.dataMap[7].reward;
-        int index = 0;
+        int slot = 0;
         foreach (KeyValuePair<int, int> pair in reward)
         {
             // The sprite path is pathImg followed by the item id. The slots Contents, Contents2
             // and Contents3 follow the order in which the reward dictionary enumerates.
-            ContextImg[index].overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + pair.Key.ToString());
+            ContextImg[slot].overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + pair.Key.ToString());
             if (pair.Value >= 1000)
             {
-                ContextCount[index].text = "x" + pair.Value / 1000 + "k";
+                ContextCount[slot].text = "x" + pair.Value / 1000 + "k";
             }
             else
             {
-                ContextCount[index].text = "x" + pair.Value.ToString();
+                ContextCount[slot].text = "x" + pair.Value.ToString();
             }
-            index++;
+            slot++;
             // There are only three slots, so any further rewards are dropped. With fewer rewards,
             // the unused slots keep their old content.
-            if (index == 3) break;
+            if (slot == 3) break;
         }
 
         AlreadyGet(flag);

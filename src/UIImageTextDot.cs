@@ -19,7 +19,7 @@ public class UIImageTextDot : UIImage
 
     public int EffectTfID = 0;
     public Transform EffectTf;
-    public EffectSometing effSomething1 = new EffectSometing();
+    public EffectSometing effect = new EffectSometing();
     protected override void OnCreate()
     {
         base.OnCreate();
@@ -31,18 +31,18 @@ public class UIImageTextDot : UIImage
         EffectTf = transform.Find("Effect");
     }
 
-    public void refresh(string pathImg, int ImgName, string count, bool showTxt = true, UIBoxBase xBoxBase = null)
+    public void refresh(string pathImg, int propId, string count, bool showTxt = true, UIBoxBase box = null)
     {
-        conImg.overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + ImgName.ToString());
+        conImg.overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + propId.ToString());
         conImg.gameObject.SetActive(true);
         TmgTextOb.gameObject.SetActive(showTxt);
         tfText.text = "x" + count;
-        ImgText.text = ConfigDataT<PropData>.dataMap[ImgName].tips;
+        ImgText.text = ConfigDataT<PropData>.dataMap[propId].tips;
 
-        uiBoxBase = xBoxBase;
+        uiBoxBase = box;
         // The coroutine runs on GameInterface, so it is not stopped when this object is disabled.
         // A zero delay still defers the effect by one frame.
-        GameInterface.Instance.StartCoroutine(StartMethod(0.0f));
+        GameInterface.Instance.StartCoroutine(PlayEffectAfter(0.0f));
     }
 
 
@@ -50,20 +50,20 @@ public class UIImageTextDot : UIImage
     {
         if (Application.loadedLevelName == "GameScreen")
         {
-            if (effSomething1.pSystem != null)
+            if (effect.pSystem != null)
             {
                 // The effect is stepped by hand with unscaled time so it keeps animating in
                 // GameScreen while game time is slowed or paused.
-                effSomething1.pSystem.Simulate(Time.unscaledDeltaTime, true, false);
+                effect.pSystem.Simulate(Time.unscaledDeltaTime, true, false);
             }
         }
     }
 
-    IEnumerator StartMethod(float clipLength)
+    IEnumerator PlayEffectAfter(float delay)
     {
-        yield return new WaitForSeconds(clipLength);
-        effSomething1 = MiscUIAnimationManager.Instance.PlayEffect(EffectTf, "Prefabs/Effects/40088", Vector3.one, uiBoxBase, true);
-        EffectTfID = effSomething1.EffectID;
+        yield return new WaitForSeconds(delay);
+        effect = MiscUIAnimationManager.Instance.PlayEffect(EffectTf, "Prefabs/Effects/40088", Vector3.one, uiBoxBase, true);
+        EffectTfID = effect.EffectID;
     }
 
 }

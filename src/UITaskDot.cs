@@ -38,7 +38,7 @@ public class UITaskDot : UIElement
     public int ProcessCur;
     public int ProcessMax;
     public int index;
-    public BtnState BtnIndex;
+    public BtnState ButtonState;
 
     private bool Animateinited;
     private UITweenScale tweenScale;
@@ -84,7 +84,7 @@ public class UITaskDot : UIElement
             taskDotStruct.ButtonState = BtnState.BtnCanGet;
         // A state outside the three handled here leaves the path empty.
         string path = string.Empty;
-        BtnIndex = taskDotStruct.ButtonState;
+        ButtonState = taskDotStruct.ButtonState;
         if (taskDotStruct.ButtonState == BtnState.BtnGoFinish)
         {
             path = "Image/TaskPanel/BtnGoFinish";
@@ -105,21 +105,21 @@ public class UITaskDot : UIElement
     {
         if (go.name.Equals("GetBtn"))
         {
-            if (BtnIndex == BtnState.BtnGoFinish)
+            if (ButtonState == BtnState.BtnGoFinish)
             {
                 TaskLogic taskLogic = new TaskLogic();
                 taskLogic.TaskLogicIndexGoTo(index);
             }
-            else if (BtnIndex == BtnState.BtnHadGet)
+            else if (ButtonState == BtnState.BtnHadGet)
             {
                 return;
             }
-            else if (BtnIndex == BtnState.BtnCanGet)
+            else if (ButtonState == BtnState.BtnCanGet)
             {
                 TaskLogic taskLogic = new TaskLogic();
                 taskLogic.TaskLogicCanGetProp(index);
                 // The claimed state is set locally, so a second click hits the BtnHadGet return.
-                BtnIndex = BtnState.BtnHadGet;
+                ButtonState = BtnState.BtnHadGet;
                 GetBtn.GetComponent<Image>().overrideSprite = ObjectLoader.GetSpriteBySpriteHolder("Image/TaskPanel/BtnHadGet");
                 Dictionary<int, int> reward = new Dictionary<int, int>();
                 // GetProp and GetPropCount must be integer strings, because int.Parse throws on

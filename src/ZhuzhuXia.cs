@@ -28,13 +28,13 @@ public class ZhuzhuXia : Role
 
     public float magnetTime;
     private Transform MangnetParticle;
-    private Timer MagnetTime;
+    private Timer MagnetTimer;
 
     private Transform DashEffect;
-	public Timer DashTime;
+	public Timer DashTimer;
 
 	private float magicWandTime;
-	private Timer MagicWandTime;
+	private Timer MagicWandTimer;
 
 	/// <summary>
 	/// 初始化
@@ -66,17 +66,17 @@ public class ZhuzhuXia : Role
 
 		// These timers advance only here, so a timer replaced by a new pickup is dropped and its
 		// callback never runs.
-		if (DashTime != null)
+		if (DashTimer != null)
 		{
-			DashTime.Update(Time.deltaTime);
+			DashTimer.Update(Time.deltaTime);
 		}
-		if (MagicWandTime!=null)
+		if (MagicWandTimer!=null)
 		{
-			MagicWandTime.Update(Time.deltaTime);
+			MagicWandTimer.Update(Time.deltaTime);
 		}
-		if (MagnetTime != null)
+		if (MagnetTimer != null)
 		{
-			MagnetTime.Update(Time.deltaTime);
+			MagnetTimer.Update(Time.deltaTime);
 		}
         if (Input.GetKeyDown(KeyCode.D))
 	    {
@@ -111,7 +111,7 @@ public class ZhuzhuXia : Role
 			magnetTime += (int)(magnetTime * ConfigDataT<PetData>.dataMap[DataCenter.Instance.PetDataHandle.curPetId].skill[52007] * 0.001f);
 		}
 	    // A new pickup restarts the full duration and does not add to the time left.
-	    MagnetTime = Timer.CreateTimer(magnetTime, MagnetOver);
+	    MagnetTimer = Timer.CreateTimer(magnetTime, MagnetOver);
 
 		AnimController.AnimStateAdd(10);
 
@@ -159,12 +159,12 @@ public class ZhuzhuXia : Role
 		{
 			dashTime += (int)(dashTime * ConfigDataT<PetData>.dataMap[DataCenter.Instance.PetDataHandle.curPetId].skill[52006] * 0.001f);
 		}
-	    DashTime = Timer.CreateTimer(dashTime, DashOver);
+	    DashTimer = Timer.CreateTimer(dashTime, DashOver);
 
         AnimController.AnimStateAdd(5);
 	}
 
-    private void DashOver(ParamTable pd)
+    private void DashOver(ParamTable pt)
 	{
 		DeDash();
 	}
@@ -193,7 +193,7 @@ public class ZhuzhuXia : Role
 		{
 			dashTime += (int)(dashTime * ConfigDataT<PetData>.dataMap[DataCenter.Instance.PetDataHandle.curPetId].skill[52006] * 0.001f);
 		}
-	    DashTime = Timer.CreateTimer(dashTime, DashOver);
+	    DashTimer = Timer.CreateTimer(dashTime, DashOver);
 
 		AnimController.AnimStateAdd(5);
 	}
@@ -223,13 +223,13 @@ public class ZhuzhuXia : Role
 		}
 		// The wand has no pet bonus, and a new pickup restarts its timer.
 		magicWandTime = ConfigDataT<PropData>.dataMap[itemId].basisTime*0.001f;
-		MagicWandTime = Timer.CreateTimer(magicWandTime, MagicWandOver);
+		MagicWandTimer = Timer.CreateTimer(magicWandTime, MagicWandOver);
 		
 		AnimController.AnimStateAdd(12);
 
 	}
 
-    private void MagicWandOver(ParamTable pd)
+    private void MagicWandOver(ParamTable pt)
 	{
 
 		magicWandTime = 0;

@@ -10,5 +10,5 @@ public static class PlatformSdk
 
     public static int Switch(string name) => Switches.TryGetValue(name, out var v) ? v : 0;
 
-    public static void Event(string a, string b, string c) { Engine.Write("[log] event " + a + " " + b + " " + c); }
+    public static void Event(string eventName, string label, string value) { Engine.Write("[log] event " + eventName + " " + label + " " + value); }
 }
