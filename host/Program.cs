@@ -19,11 +19,11 @@ static class Program
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
             try
             {
-                if (!Run(w)) break;
+                if (!Run(words)) break;
             }
             catch (Exception e)
             {
@@ -33,43 +33,43 @@ static class Program
         Application.Quit();
     }
 
-    static bool Run(string[] w)
+    static bool Run(string[] words)
     {
         Transform ui = UIManager.Instance.UIRoot;
-        switch (w[0])
+        switch (words[0])
         {
-            case "wait": Engine.Run(F(w[1])); break;
-            case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); Engine.Frame(); break;
+            case "wait": Engine.Run(ParseFloat(words[1])); break;
+            case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Engine.Frame(); Engine.Frame(); break;
             case "screen": Console.Write(Engine.DumpUI(ui)); break;
             case "click":
-                Transform t = ui.Find(w[1]);
-                if (t == null || !t.gameObject.activeInHierarchy) Console.WriteLine("no active object " + w[1]);
+                Transform t = ui.Find(words[1]);
+                if (t == null || !t.gameObject.activeInHierarchy) Console.WriteLine("no active object " + words[1]);
                 else Engine.Click(t.gameObject);
                 break;
             case "show":
-                Type panel = FindType(w[1]);
+                Type panel = FindType(words[1]);
                 // Gift panels take their shop row the way the game's own callers pass it.
-                object data = w.Length < 3 ? null : panel.Name.EndsWith("PackagePanel") ? (object)new PackagePaymentInfo { ShopID = int.Parse(w[2]) } : int.Parse(w[2]);
+                object data = words.Length < 3 ? null : panel.Name.EndsWith("PackagePanel") ? (object)new PackagePaymentInfo { ShopID = int.Parse(words[2]) } : int.Parse(words[2]);
                 typeof(UIManager).GetMethod("ShowPanel").MakeGenericMethod(panel).Invoke(UIManager.Instance, new[] { data, null });
                 break;
             case "call":
-                Type type = FindType(w[1]);
+                Type type = FindType(words[1]);
                 // A generic method takes its type arguments first, by game type name.
-                MethodInfo m = type.GetMethods().First(x => x.Name == w[2] && Fits(x, w.Length - 3 - x.GetGenericArguments().Length));
-                int g = m.GetGenericArguments().Length, first = 3 + g;
-                if (g > 0) m = m.MakeGenericMethod(w.Skip(3).Take(g).Select(FindType).ToArray());
+                MethodInfo m = type.GetMethods().First(x => x.Name == words[2] && Fits(x, words.Length - 3 - x.GetGenericArguments().Length));
+                int typeArgCount = m.GetGenericArguments().Length, first = 3 + typeArgCount;
+                if (typeArgCount > 0) m = m.MakeGenericMethod(words.Skip(3).Take(typeArgCount).Select(FindType).ToArray());
                 if (PaidOnly(type, m))
                 {
-                    Console.WriteLine("refused: " + w[1] + "." + w[2] + " is the store's answer or its grant, and the host passes no purchase");
+                    Console.WriteLine("refused: " + words[1] + "." + words[2] + " is the store's answer or its grant, and the host passes no purchase");
                     break;
                 }
-                object[] args = m.GetParameters().Select((p, i) => i + first < w.Length ? Arg(w[i + first], p.ParameterType) : p.DefaultValue).ToArray();
+                object[] args = m.GetParameters().Select((p, i) => i + first < words.Length ? Arg(words[i + first], p.ParameterType) : p.DefaultValue).ToArray();
                 object result = m.Invoke(m.IsStatic ? null : Target(type), args);
                 if (m.ReturnType != typeof(void)) Console.WriteLine(Show(result));
                 break;
             case "get":
-                object value = Target(FindType(w[1]));
-                foreach (string member in w[2].Split('.'))
+                object value = Target(FindType(words[1]));
+                foreach (string member in words[2].Split('.'))
                 {
                     Type vt = value.GetType();
                     const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
@@ -79,18 +79,18 @@ static class Program
                 Console.WriteLine(Show(value));
                 break;
             case "spawn":
-                Transform item = SpawnManager.Instance.SpawnItem("Host", w[1], 1);
-                if (item == null) { Console.WriteLine("no item " + w[1]); break; }
-                item.position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
+                Transform item = SpawnManager.Instance.SpawnItem("Host", words[1], 1);
+                if (item == null) { Console.WriteLine("no item " + words[1]); break; }
+                item.position = new Vector3(ParseFloat(words[2]), ParseFloat(words[3]), ParseFloat(words[4]));
                 break;
             case "element":
-                GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + w[2]), ui);
-                go.name = w[2];
-                Component element = go.GetComponent(FindType(w[1])) ?? go.AddComponent(FindType(w[1]));
+                GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + words[2]), ui);
+                go.name = words[2];
+                Component element = go.GetComponent(FindType(words[1])) ?? go.AddComponent(FindType(words[1]));
                 typeof(UIElement).GetMethod("Create", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(element, null);
                 break;
             case "quit": return false;
-            default: Console.WriteLine("unknown command " + w[0]); break;
+            default: Console.WriteLine("unknown command " + words[0]); break;
         }
         return true;
     }
@@ -104,7 +104,7 @@ static class Program
         || type == typeof(FirePackagePanel) && m.Name == nameof(FirePackagePanel.GameFinishPackageSendCoods)
         || type == typeof(ReBornPackPanel) && m.Name == nameof(ReBornPackPanel.BuyAction);
 
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static float ParseFloat(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     static Type FindType(string name) => Game.GetTypes().FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no type " + name);
 

@@ -12,13 +12,13 @@ public class RunTests : GameTest, IProp
 
     public void PropDetailInfo(PropTotalInfo val) => mNotices.Add(val.ID);
 
-    static Vector3 Hero => GameData.Instance.Player.position;
+    static Vector3 HeroPosition => GameData.Instance.Player.position;
 
     /// <summary>Places a pooled item relative to the hero.</summary>
     static Transform Spawn(string item, float dx, float dy = 1)
     {
         Transform t = SpawnManager.Instance.SpawnItem("Test", item, 1);
-        t.position = Hero + new Vector3(dx, dy, 0);
+        t.position = HeroPosition + new Vector3(dx, dy, 0);
         return t;
     }
 
@@ -65,7 +65,7 @@ public class RunTests : GameTest, IProp
         GameData.Instance.IsWin = true;
         Key(KeyCode.Q);
         GameData.Instance.IsWin = false;
-        c.GoPath(new[] { Hero + Vector3.right }, 0.1f);
+        c.GoPath(new[] { HeroPosition + Vector3.right }, 0.1f);
         Key(KeyCode.Q);
         Engine.Run(0.2f);
         Assert.Equal(0, c.GroundAtkCount);
@@ -112,10 +112,10 @@ public class RunTests : GameTest, IProp
         Key(KeyCode.UpArrow);
         Assert.Equal(2, c.JumpCount);
         Assert.Equal(6, GameData.Instance.Score);
-        Assert.True(Hero.y > 0.2f);
+        Assert.True(HeroPosition.y > 0.2f);
         Engine.Run(2f);
         Assert.Equal(0, c.JumpCount);
-        Assert.Equal(0f, Hero.y, 3);
+        Assert.Equal(0f, HeroPosition.y, 3);
         Key(KeyCode.UpArrow);
         Assert.Equal(1, c.JumpCount);
     }
@@ -162,15 +162,15 @@ public class RunTests : GameTest, IProp
 
         hero.Reborn();
         Assert.False(GameData.Instance.IsLose);
-        float x = Hero.x;
+        float x = HeroPosition.x;
         Engine.Run(0.5f);
-        Assert.True(Hero.x > x);
+        Assert.True(HeroPosition.x > x);
 
         hero.Win();
         Assert.True(Saw("[anim] Body trigger WinTrigger") && Saw("[fx] 10002 play"));
-        x = Hero.x;
+        x = HeroPosition.x;
         Engine.Run(0.5f);
-        Assert.Equal(x, Hero.x);
+        Assert.Equal(x, HeroPosition.x);
     }
 
     [Fact]
@@ -233,10 +233,10 @@ public class RunTests : GameTest, IProp
         GameObject ground = new GameObject("Ground", typeof(BoxCollider));
         ground.layer = 13;
         ground.GetComponent<BoxCollider>().size = new Vector3(1000, 0.02f, 10);
-        ground.transform.position = new Vector3(Hero.x, 2, 0);
+        ground.transform.position = new Vector3(HeroPosition.x, 2, 0);
         Engine.Run(0.1f);
         Assert.Equal(Vector3.zero, hero.transform.localPosition);
-        Assert.InRange(Hero.y, 1.7f, 2.05f);
+        Assert.InRange(HeroPosition.y, 1.7f, 2.05f);
     }
 
     [Fact]
@@ -341,7 +341,7 @@ public class RunTests : GameTest, IProp
     }
 
     [Fact]
-    public void WoodenBoxIsSolidBreaksOrStucks()
+    public void WoodenBoxIsSolidBreaksOrHoldsTheRun()
     {
         PropManager.Instance.RegisterNotify(this);
         Player.DailyNum = new List<int> { 52105 };
@@ -378,14 +378,14 @@ public class RunTests : GameTest, IProp
         StartRun();
         Transform box = Spawn("10013", 1.3f, 0.5f);
         Engine.Run(0.1f);
-        float x = Hero.x;
+        float x = HeroPosition.x;
         Engine.Run(0.5f);
-        Assert.Equal(x, Hero.x);
+        Assert.Equal(x, HeroPosition.x);
         Assert.Equal(1, GameData.Instance.StuckState);
         Key(KeyCode.UpArrow);
         Engine.Run(1.5f);
         Assert.Equal(0, GameData.Instance.StuckState);
-        Assert.True(Hero.x > box.position.x + 2 && box.gameObject.activeSelf);
+        Assert.True(HeroPosition.x > box.position.x + 2 && box.gameObject.activeSelf);
     }
 
     [Fact]
@@ -401,7 +401,7 @@ public class RunTests : GameTest, IProp
         Assert.False(spring.GetComponent<BoxCollider>().enabled);
         Engine.Run(1f);
         Assert.False(c.isGotoTarget);
-        Assert.Equal(spring.Find("P3").position.x, Hero.x, 0);
+        Assert.Equal(spring.Find("P3").position.x, HeroPosition.x, 0);
         spring.GetComponent<GoToTargetTriggerPoint>().Reset();
         Assert.True(spring.GetComponent<BoxCollider>().enabled);
         Assert.False(spring.Find("Spring").GetComponent<Animation>().isPlaying);
@@ -432,7 +432,7 @@ public class RunTests : GameTest, IProp
         StartRun();
         Pet pet = PetService.Instance.GetRunningPet();
         Engine.Run(1f);
-        Assert.InRange(pet.transform.position.x, Hero.x - 3f, Hero.x);
+        Assert.InRange(pet.transform.position.x, HeroPosition.x - 3f, HeroPosition.x);
         Assert.Equal(1.96f, pet.transform.position.y, 1);
         Animator animator = pet.GetComponent<Animator>();
         pet.Show();
