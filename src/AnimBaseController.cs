@@ -68,8 +68,8 @@ public class AnimBaseController : MonoBehaviour, IFSM
         roleData = ConfigDataT<RoleData>.dataMap[RoleId];
         AtkEffectList = new List<Transform>();
 
-        // Every call adds a new set of state components to the GameObject, so the last call's set
-        // goes first.
+        // Every call adds a new set of state components to the GameObject, so the previous call's
+        // set is destroyed first.
         if (AnimationDic != null) foreach (AnimationBase old in AnimationDic.Values) Destroy(old);
         AnimationDic = new Dictionary<string, AnimationBase>();
         AnimationDic.Add("Attack1FSM", gameObject.AddComponent<Attack1FSM>());
